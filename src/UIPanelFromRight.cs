@@ -1,0 +1,39 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Panel that slides in from the right; apart from that it behaves like UIPanelFromLeft, with the
+/// same sounds.
+/// </summary>
+public class UIPanelFromRight : UIPanel
+{
+    public static UIPanelFromRight Instance;
+
+    void OnEnable()
+    {
+    }
+
+    void OnDisable()
+    {
+    }
+
+    void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+    }
+
+    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack)
+    {
+        base.Show(_time, _delay, _ease, false);
+        AudioController.Play("DragStone-In");
+    }
+
+    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack)
+    {
+        base.Hide(_time, _delay, _ease, true);
+        AudioController.Play("DragStone-Out");
+    }
+}

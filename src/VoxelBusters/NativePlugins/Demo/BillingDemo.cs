@@ -1,0 +1,10 @@
+using UnityEngine;
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+	public class BillingDemo : NPDisabledFeatureDemo 
+	{
+
+	}
+}

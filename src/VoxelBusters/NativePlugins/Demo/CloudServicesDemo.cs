@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+	public class CloudServicesDemo : NPDisabledFeatureDemo 
+	{
+
+	}
+}
