@@ -1,0 +1,5 @@
+// Stand-in for TMPro.TextMeshPro (TextMeshPro, text in the 3D scene).
+namespace TMPro
+{
+	public class TextMeshPro : TMP_Text { }
+}

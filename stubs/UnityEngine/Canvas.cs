@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.Canvas (engine).
+namespace UnityEngine
+{
+	public class Canvas : Behaviour { }
+}

@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Coroutine (engine): a running coroutine.
+using System.Collections;
+
+namespace UnityEngine
+{
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal bool endOfFrame;
+		internal float resumeAt;
+		internal int resumeFrame;
+	}
+}

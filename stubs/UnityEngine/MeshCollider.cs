@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.MeshCollider (engine).
+namespace UnityEngine
+{
+	public class MeshCollider : Collider { }
+}

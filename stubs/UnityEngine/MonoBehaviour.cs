@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.MonoBehaviour (engine): messages are called by name by the engine
+// stand-in; coroutines run on its frames.
+using System;
+using System.Collections;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+		internal Action update;
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (!gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return Engine.StartCoroutine(this, routine);
+		}
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
+		/// <summary>Stops only coroutines started by name, which this code never does.</summary>
+		public void StopCoroutine(string methodName) { }
+
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.RaycastHit (engine).
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Collider collider { get; internal set; }
+		public Transform transform { get { return collider ? collider.transform : null; } }
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.SpriteRenderer (engine).
+namespace UnityEngine
+{
+	public class SpriteRenderer : Renderer
+	{
+		public Color color = Color.white;
+		public Sprite sprite;
+	}
+}

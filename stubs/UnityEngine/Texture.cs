@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.Texture (engine): a blank placeholder.
+namespace UnityEngine
+{
+	public class Texture : Object { }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.YieldInstruction (engine).
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+}
