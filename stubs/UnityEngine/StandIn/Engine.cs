@@ -25,6 +25,7 @@ namespace UnityEngine.StandIn
 		static string pendingScene;
 		internal static bool building;
 
+		public static IReadOnlyList<GameObject> Objects { get { return objects; } }
 		public static int FrameCount { get; private set; }
 		public static string ActiveScene { get; private set; } = "";
 		/// <summary>Exceptions thrown by the game's code inside messages and callbacks, as printed.</summary>
@@ -140,6 +141,13 @@ namespace UnityEngine.StandIn
 		{
 			int frames = (int)Math.Round(seconds / FrameTime);
 			for (int i = 0; i < frames; i++) Step();
+		}
+
+		/// <summary>Quitting: OnApplicationQuit to every behaviour, then the preferences are saved.</summary>
+		public static void Quit()
+		{
+			SendToAll("OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 
 		public static void SendToAll(string message, params object[] args)
