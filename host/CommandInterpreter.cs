@@ -50,6 +50,7 @@ namespace Host
 				case "key": Key(rest); return true;
 				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
 				case "show": Console.Write(Show()); return true;
+				case "net": NPBinding.NetworkConnectivity.SetConnected(rest == "on"); break;
 				case "pause": Engine.SendToAll("OnApplicationPause", rest == "on"); break;
 				case "quit": return false;
 				default: Console.WriteLine("Unknown command: " + parts[0]); return true;

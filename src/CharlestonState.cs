@@ -1,0 +1,15 @@
+public enum CharlestonState
+{
+	Default,
+	ReviewHandsTimeout,
+	FirstPassingRight,
+	FirstPassingAcross,
+	FirstPassingLeft,
+	SecondCharlestonChoice,
+	SecondPassingLeft,
+	SecondPassingAcross,
+	SecondPassingRight,
+	CourtesyPassChoice,
+	CourtesyPass,
+	Complete
+}

@@ -1,0 +1,8 @@
+public enum FriendMenuType
+{
+	FriendsList,
+	FriendInvites,
+	FindNewFriends,
+	InviteFriendsToGame,
+	YourFriends
+}

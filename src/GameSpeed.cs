@@ -1,0 +1,6 @@
+public enum GameSpeed
+{
+	Slow,
+	Normal,
+	Fast
+}

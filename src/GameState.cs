@@ -1,0 +1,15 @@
+public enum GameState
+{
+	Default,
+	Pregame,
+	GameSetup,
+	DiceRollSeatPositioning,
+	SeatPositioningNoDiceRoll,
+	SeatPositioning,
+	WallBuilding,
+	DiceRollWallBreak,
+	Dealing,
+	Charleston,
+	Playing,
+	GameOver
+}

@@ -1,0 +1,13 @@
+public enum HandType
+{
+	Pairs,
+	Pungs,
+	Sequence,
+	Chows,
+	TwoFourSixEight,
+	OneThreeFiveSevenNine,
+	OnesNines,
+	WindsDragons,
+	Flowers,
+	Dates
+}

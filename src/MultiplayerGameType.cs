@@ -1,0 +1,9 @@
+public enum MultiplayerGameType
+{
+	QuickMatch,
+	PlayWithFriends,
+	PlayWithClosedGroup,
+	Invite,
+	WithFriends,
+	BattleRoyale
+}

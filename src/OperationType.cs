@@ -1,0 +1,5 @@
+public enum OperationType
+{
+	Addition,
+	Multiplication
+}

@@ -1,0 +1,6 @@
+public enum PassingDirection
+{
+	Right,
+	Across,
+	Left
+}

@@ -1,0 +1,6 @@
+public enum PlayAgainStatus
+{
+	Default,
+	PlayAgain,
+	DontPlayAgain
+}

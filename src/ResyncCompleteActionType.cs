@@ -1,0 +1,5 @@
+public enum ResyncCompleteActionType
+{
+	None,
+	StartNextTurn
+}

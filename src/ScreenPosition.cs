@@ -1,0 +1,7 @@
+public enum ScreenPosition
+{
+	Bottom,
+	Right,
+	Top,
+	Left
+}

@@ -1,0 +1,7 @@
+public enum SeatPosition
+{
+	East = 0,
+	South = 1,
+	West = 2,
+	North = 3
+}

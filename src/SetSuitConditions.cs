@@ -1,0 +1,9 @@
+public enum SetSuitConditions
+{
+	Specific,
+	SameAsSetX,
+	DifferentToSetXYZ,
+	SuitXorY,
+	OppositeHonors,
+	BamCrakOrDot
+}

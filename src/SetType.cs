@@ -1,0 +1,7 @@
+public enum SetType
+{
+	None,
+	Pung,
+	Kong,
+	Quint
+}

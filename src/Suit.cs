@@ -1,0 +1,11 @@
+public enum Suit
+{
+	Bam,
+	Crak,
+	Dot,
+	Dragon,
+	Wind,
+	Flower,
+	Joker,
+	Any
+}

@@ -1,0 +1,6 @@
+public enum TileCallType
+{
+	MahJongg,
+	Set,
+	Pass
+}
