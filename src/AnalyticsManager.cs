@@ -54,8 +54,10 @@ public class AnalyticsManager : MonoBehaviour {
 
 	public void LogEvent(GoogleAnalyticsTypeEnum.EventTypes _cat, string _action, string _label = "", int _value = -1){
 
+        string logCat = _cat.ToString();
 
-
+        print ("LogEvent / logCat =  " + logCat + " / logEvent = " + _action);
+        sendEvent (logCat, _action, _label, _value);
 	}
 
     public void LogEvent(GoogleAnalyticsTypeEnum.EventTypes _cat, GoogleAnalyticsTypeEnum.EventsToTrack _action, string _label = "", int _value = -1) {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class ComponentUtils
+public static class ComponentUtils
 {
-    public static T GetOrAddComponent<T>(GameObject go) where T : Component
+    public static T GetOrAddComponent<T>(this GameObject go) where T : Component
     {
         T component = go.GetComponent<T>();
         if (!component)

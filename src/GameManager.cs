@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
 				PlayerManager.Instance.localPlayer.CheckIfHandHasJokers ();
 					// East always starts play; if no player sits East this stays -1.
 					int currentPlayerTurnId = -1;
-					for (int i = 0; i < PlayerManager.Instance.players.Count; i++) {
+					for (int i = 0; i < PlayerManager.Instance.players.Length; i++) {
 						if (PlayerManager.Instance.players [i].seat.seatPosition == SeatPosition.East) {
 							currentPlayerTurnId = i;
 						}

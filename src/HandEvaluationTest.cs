@@ -29,7 +29,7 @@ public class HandEvaluationTest : MonoBehaviour
 
 	public void SubmitTiles()
 	{
-		Hand[] possibleHands = HandManager.Instance.EvaluateTilesAgainstAllHands(selectedTiles);
+		Hand[] possibleHands = HandManager.Instance.EvaluateTilesAgainstAllHands(selectedTiles, null);
         
         if (possibleHands.Length > 0) {
 			handsMadeText.text = "Possible hands: ";

@@ -117,7 +117,7 @@ public class HandManager : MonoBehaviour
             Tile[] jokerTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Joker).OrderBy(tile => tile.value).ToArray();
 
             //If Hand cannot use Jokers, change our suit collections to exclude jokers
-            if (!hand.canUseJokers)
+            if (!set.canUseJokers)
             {
                 bamTiles = bamTiles.Where(tile => tile.isJoker == false).ToArray();
                 cracTiles = cracTiles.Where(tile => tile.isJoker == false).ToArray();
@@ -133,7 +133,7 @@ public class HandManager : MonoBehaviour
             if (dragonTiles.Length > 0) tileTypes.Add(Suit.Dragon, dragonTiles);
             if (windTiles.Length > 0) tileTypes.Add(Suit.Wind, windTiles);
             if (flowerTiles.Length > 0) tileTypes.Add(Suit.Flower, flowerTiles);
-            if (jokerTiles.Length > 0 && hand.canUseJokers) tileTypes.Add(Suit.Joker, jokerTiles);
+            if (jokerTiles.Length > 0 && set.canUseJokers) tileTypes.Add(Suit.Joker, jokerTiles);
 
 
             // Holds only the suits this set may be drawn from. If it stays empty, the matching
@@ -142,32 +142,32 @@ public class HandManager : MonoBehaviour
 
             // Specific looks only at suitComparisons[0]. SuitXorY is the condition that uses a
             // second suit.
-            if (hand.setSuitConditions == SetSuitConditions.Specific)
+            if (set.setSuitConditions == SetSuitConditions.Specific)
             {
-                if (tileTypes.ContainsKey(hand.suitComparisons[0]))
+                if (tileTypes.ContainsKey(set.suitComparisons[0]))
                 {
-                    suitsCompatible.Add(hand.suitComparisons[0], tileTypes[hand.suitComparisons[0]]);
+                    suitsCompatible.Add(set.suitComparisons[0], tileTypes[set.suitComparisons[0]]);
                 }
             }
-            else if(hand.setSuitConditions == SetSuitConditions.SameAsSetX)
+            else if(set.setSuitConditions == SetSuitConditions.SameAsSetX)
             {
 
                 // SameAsSetX reads the suit of the first tile already placed in the referenced
                 // set. That set must appear earlier in hand.sets, so its tiles were assigned by an
                 // earlier pass of this loop.
-                if (tileTypes.ContainsKey(hand.setSuitComparisons[0].tiles[0].suit))
+                if (tileTypes.ContainsKey(set.setSuitComparisons[0].tiles[0].suit))
                 {
-                    suitsCompatible.Add(hand.setSuitComparisons[0].tiles[0].suit, tileTypes[hand.setSuitComparisons[0].tiles[0].suit]);
+                    suitsCompatible.Add(set.setSuitComparisons[0].tiles[0].suit, tileTypes[set.setSuitComparisons[0].tiles[0].suit]);
                 }
             }
-            else if (hand.setSuitConditions == SetSuitConditions.DifferentToSetXYZ)
+            else if (set.setSuitConditions == SetSuitConditions.DifferentToSetXYZ)
             {
                 // Accepts only number suits that differ from the first tile of every listed set,
                 // so the second and third sets of a three-suit hand fall into the remaining suits.
                 foreach (KeyValuePair<Suit, Tile[]> tileType in tileTypes)
                 {
                     bool suitMatchesSet = true;
-                    foreach (Set s in hand.setSuitComparisons)
+                    foreach (Set s in set.setSuitComparisons)
                     {
                         if (s.tiles[0].suit == tileType.Key)
                         {
@@ -184,34 +184,34 @@ public class HandManager : MonoBehaviour
                     }
                 }
             }
-            else if (hand.setSuitConditions == SetSuitConditions.SuitXorY)
+            else if (set.setSuitConditions == SetSuitConditions.SuitXorY)
             {
                 // Both suits are added when both are present. The first one that yields a match
                 // wins, in the dictionary's enumeration order.
-                if (tileTypes.ContainsKey(hand.suitComparisons[0]))
+                if (tileTypes.ContainsKey(set.suitComparisons[0]))
                 {
-                    suitsCompatible.Add(hand.suitComparisons[0], tileTypes[hand.suitComparisons[0]]);
+                    suitsCompatible.Add(set.suitComparisons[0], tileTypes[set.suitComparisons[0]]);
                 }
-                if (tileTypes.ContainsKey(hand.suitComparisons[1]))
+                if (tileTypes.ContainsKey(set.suitComparisons[1]))
                 {
-                    suitsCompatible.Add(hand.suitComparisons[1], tileTypes[hand.suitComparisons[1]]);
+                    suitsCompatible.Add(set.suitComparisons[1], tileTypes[set.suitComparisons[1]]);
                 }
             }
-            else if (hand.setSuitConditions == SetSuitConditions.OppositeHonors)
+            else if (set.setSuitConditions == SetSuitConditions.OppositeHonors)
             {
                 //If the set we're dealing with is a dragon set (suitComparisons[0])
                 //we must add the Wind tiles instead. Vice-versa.
                 Suit usableSuitType = Suit.Dragon;
                 // Any referenced suit other than Dragon, including Wind, makes this set draw from
                 // Dragons.
-                if (hand.setSuitComparisons[0].tiles[0].suit == Suit.Dragon) usableSuitType = Suit.Wind;
+                if (set.setSuitComparisons[0].tiles[0].suit == Suit.Dragon) usableSuitType = Suit.Wind;
 
                 if (tileTypes.ContainsKey(usableSuitType))
                 {
                     suitsCompatible.Add(usableSuitType, tileTypes[usableSuitType]);
                 }
             }
-            else if (hand.setSuitConditions == SetSuitConditions.BamCrakOrDot)
+            else if (set.setSuitConditions == SetSuitConditions.BamCrakOrDot)
             {
                 foreach (KeyValuePair<Suit, Tile[]> tileType in tileTypes)
                 {
@@ -240,11 +240,11 @@ public class HandManager : MonoBehaviour
                 // on the last suit. Example: Bam has three 7s and Crak has three 4s; the 4s are
                 // chosen whatever order the suits come in. On a tie in value, the group found
                 // first is kept.
-                if (hand.setValueConditions == SetValueConditions.OfAKind_Any || hand.setValueConditions == SetValueConditions.OfAKind_FirstInConsecutiveSets)
+                if (set.setValueConditions == SetValueConditions.OfAKind_Any || set.setValueConditions == SetValueConditions.OfAKind_FirstInConsecutiveSets)
                 {
                     foreach (IEnumerable<Tile> numGrp in numGroups)
                     {
-                        if (numGrp.Count() >= hand.nTilesInSet)
+                        if (numGrp.Count() >= set.nTilesInSet)
                         {
                             List<Tile> tgList = numGrp.ToList();
                             // Only a strictly lower value replaces the candidate already held.
@@ -252,12 +252,12 @@ public class HandManager : MonoBehaviour
                             {
                                 if (tgList[0].value < tmpFoundTiles[0].value)
                                 {
-                                    tmpFoundTiles = numGrp.Take(hand.nTilesInSet).ToList();
+                                    tmpFoundTiles = numGrp.Take(set.nTilesInSet).ToList();
                                 }
                             }
                             else
                             {
-                                tmpFoundTiles = numGrp.Take(hand.nTilesInSet).ToList();
+                                tmpFoundTiles = numGrp.Take(set.nTilesInSet).ToList();
                             }
                         }
                     }
@@ -273,27 +273,27 @@ public class HandManager : MonoBehaviour
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.SameAsSetX)
+                else if (set.setValueConditions == SetValueConditions.SameAsSetX)
                 {
                     // Takes the first group whose value equals the first tile of the referenced
                     // set and that holds enough tiles. The suit is limited only by this set's suit
                     // condition.
                     foreach (IEnumerable<Tile> numGrp in numGroups)
                     {
-                        if (numGrp.Count() >= hand.nTilesInSet)
+                        if (numGrp.Count() >= set.nTilesInSet)
                         {
                             // Every tile in a group shares a value, so element 0 stands for the
                             // whole group.
-                            if (numGrp.ElementAt(0).value == hand.setValueComparisons[0].tiles[0].value)
+                            if (numGrp.ElementAt(0).value == set.setValueComparisons[0].tiles[0].value)
                             {
                                 setCondsMet = true;
-                                foundTiles = numGrp.Take(hand.nTilesInSet).ToList();
+                                foundTiles = numGrp.Take(set.nTilesInSet).ToList();
                                 break;
                             }
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.Specific)
+                else if (set.setValueConditions == SetValueConditions.Specific)
                 {
                     //break it out - require one of each tile value (ex: 123 set in 1 suit)
                     List<Tile> tilesFound = new List<Tile>();
@@ -304,7 +304,7 @@ public class HandManager : MonoBehaviour
                     bool allNumbersFound = true;
                     // Every value is checked even after one is missing. The result fails unless
                     // all of them were found.
-                    foreach (int tileValue in hand.valueComparisons)
+                    foreach (int tileValue in set.valueComparisons)
                     {
                         Tile match = tilesRemaining.FirstOrDefault(tile => tile.value == tileValue);
                         if (match != null)
@@ -326,25 +326,25 @@ public class HandManager : MonoBehaviour
                     }
 
                 }
-                else if (hand.setValueConditions == SetValueConditions.PairWithAnyValueInSetX)
+                else if (set.setValueConditions == SetValueConditions.PairWithAnyValueInSetX)
                 {
                     // The groups are keyed by value so they can be looked up directly. Keys are
                     // unique because GroupBy produced them.
                     var numGroupsArr = numGroups.ToDictionary(group => group.Key);
 
-                    foreach (Tile tile in hand.setValueComparisons[0].tiles)
+                    foreach (Tile tile in set.setValueComparisons[0].tiles)
                     {
                         // The referenced set's tiles are tried in their stored order. The first
                         // value with enough remaining tiles is chosen.
-                        if (numGroupsArr.ContainsKey(tile.value) && numGroupsArr[tile.value].Count() >= hand.nTilesInSet)
+                        if (numGroupsArr.ContainsKey(tile.value) && numGroupsArr[tile.value].Count() >= set.nTilesInSet)
                         {
                             setCondsMet = true;
-                            foundTiles = numGroupsArr[tile.value].Take(hand.nTilesInSet).ToList();
+                            foundTiles = numGroupsArr[tile.value].Take(set.nTilesInSet).ToList();
                             break;
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.OfAKind_ConsecutiveToSetX)
+                else if (set.setValueConditions == SetValueConditions.OfAKind_ConsecutiveToSetX)
                 {
                     // Takes a group whose value is exactly one above the first tile of the
                     // referenced set. Example: the referenced set starts at 5, so only a group of
@@ -355,18 +355,18 @@ public class HandManager : MonoBehaviour
 
                         // The group is not empty, because GroupBy only emits groups that contain
                         // at least one tile.
-                        if (tilesInGroup[0].value == hand.setValueComparisons[0].tiles[0].value + 1)
+                        if (tilesInGroup[0].value == set.setValueComparisons[0].tiles[0].value + 1)
                         {
-                            if (tilesInGroup.Count() >= hand.nTilesInSet)
+                            if (tilesInGroup.Count() >= set.nTilesInSet)
                             {
                                 setCondsMet = true;
-                                foundTiles = tilesInGroup.Take(hand.nTilesInSet).ToList();
+                                foundTiles = tilesInGroup.Take(set.nTilesInSet).ToList();
                                 break;
                             }
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.OfAKind_Even)
+                else if (set.setValueConditions == SetValueConditions.OfAKind_Even)
                 {
                     // Takes the lowest even value that has enough tiles, since the groups arrive
                     // in ascending order.
@@ -377,16 +377,16 @@ public class HandManager : MonoBehaviour
                         // Uses % 2 on the tile value, so a value of 0 also counts as even.
                         if (tilesInGroup[0].value % 2 == 0)
                         {
-                            if (tilesInGroup.Count() >= hand.nTilesInSet)
+                            if (tilesInGroup.Count() >= set.nTilesInSet)
                             {
                                 setCondsMet = true;
-                                foundTiles = tilesInGroup.Take(hand.nTilesInSet).ToList();
+                                foundTiles = tilesInGroup.Take(set.nTilesInSet).ToList();
                                 break;
                             }
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.OfAKind_Odd)
+                else if (set.setValueConditions == SetValueConditions.OfAKind_Odd)
                 {
                     foreach (IEnumerable<Tile> numGrp in numGroups)
                     {
@@ -394,16 +394,16 @@ public class HandManager : MonoBehaviour
 
                         if (tilesInGroup[0].value % 2 != 0)
                         {
-                            if (tilesInGroup.Count() >= hand.nTilesInSet)
+                            if (tilesInGroup.Count() >= set.nTilesInSet)
                             {
                                 setCondsMet = true;
-                                foundTiles = tilesInGroup.Take(hand.nTilesInSet).ToList();
+                                foundTiles = tilesInGroup.Take(set.nTilesInSet).ToList();
                                 break;
                             }
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.OfAKind_XorY)
+                else if (set.setValueConditions == SetValueConditions.OfAKind_XorY)
                 {
                     foreach (IEnumerable<Tile> numGrp in numGroups)
                     {
@@ -411,23 +411,23 @@ public class HandManager : MonoBehaviour
 
                         // Accepts only groups valued valueComparisons[0] or [1]. Both entries must
                         // exist.
-                        if (tilesInGroup[0].value == hand.valueComparisons[0] || tilesInGroup[0].value == hand.valueComparisons[1])
+                        if (tilesInGroup[0].value == set.valueComparisons[0] || tilesInGroup[0].value == set.valueComparisons[1])
                         {
-                            if (tilesInGroup.Count() >= hand.nTilesInSet)
+                            if (tilesInGroup.Count() >= set.nTilesInSet)
                             {
                                 setCondsMet = true;
-                                foundTiles = tilesInGroup.Take(hand.nTilesInSet).ToList();
+                                foundTiles = tilesInGroup.Take(set.nTilesInSet).ToList();
                                 break;
                             }
                         }
                     }
                 }
-                else if (hand.setValueConditions == SetValueConditions.DragonMatchingSuitToX)
+                else if (set.setValueConditions == SetValueConditions.DragonMatchingSuitToX)
                 {
                     // Maps the referenced set's suit to a dragon value: Bam to 1, Crak to 2, Dot
                     // to 0. Any other suit keeps 0.
                     int dragonNeeded = 0;
-                    Suit tileSuit = hand.setValueComparisons[0].tiles[0].suit;
+                    Suit tileSuit = set.setValueComparisons[0].tiles[0].suit;
                     if (tileSuit == Suit.Bam) dragonNeeded = 1;
                     else if (tileSuit == Suit.Crak) dragonNeeded = 2;
                     else if (tileSuit == Suit.Dot) dragonNeeded = 0;
@@ -438,11 +438,11 @@ public class HandManager : MonoBehaviour
                     // depend on which compatible suit is being iterated.
                     if (tileTypes.ContainsKey(Suit.Dragon))
                     {
-                        dragonsFound = tileTypes[Suit.Dragon].Where(tile => tile.value == dragonNeeded).Take(hand.nTilesInSet).ToList();
-                        Debug.Log("Looking for " + hand.nTilesInSet + " dragons of value: " + dragonNeeded + " - Found: " + dragonsFound.Count);
+                        dragonsFound = tileTypes[Suit.Dragon].Where(tile => tile.value == dragonNeeded).Take(set.nTilesInSet).ToList();
+                        Debug.Log("Looking for " + set.nTilesInSet + " dragons of value: " + dragonNeeded + " - Found: " + dragonsFound.Count);
                         // Requires exactly nTilesInSet dragons of the needed value. Take never
                         // returns more than that number.
-                        if (dragonsFound.Count == hand.nTilesInSet)
+                        if (dragonsFound.Count == set.nTilesInSet)
                         {
                             setCondsMet = true;
                             foundTiles = dragonsFound;
@@ -450,7 +450,7 @@ public class HandManager : MonoBehaviour
                         }
                     }
                 }
-                else if(hand.setValueConditions == SetValueConditions.Chow)
+                else if(set.setValueConditions == SetValueConditions.Chow)
                 {
                     // A chow starts from each tile in ascending value and needs values t+1 through
                     // t+(nTilesInSet-1) in the same suit. Example: with n=3 and tiles 4,5,6, the
@@ -466,7 +466,7 @@ public class HandManager : MonoBehaviour
                         chowTemp.Clear();
                         chowTemp.Add(t);
                         // Starts at 1 because the start tile itself already fills slot 0.
-                        for(int i = 1; i < hand.nTilesInSet; i++)
+                        for(int i = 1; i < set.nTilesInSet; i++)
                         {
                             Tile matchingConsecutiveTile = tilesFromSuit.FirstOrDefault(tile => tile.value == t.value + i);
                             if(matchingConsecutiveTile != null)
@@ -476,7 +476,7 @@ public class HandManager : MonoBehaviour
                         }
                         // A missing step leaves the list short, so this count check is what
                         // rejects a gap.
-                        if(chowTemp.Count == hand.nTilesInSet)
+                        if(chowTemp.Count == set.nTilesInSet)
                         {
                             chowFound = true;
                             break;

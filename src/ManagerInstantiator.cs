@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Photon.Pun;
-using Photon.Realtime;
 using DG.Tweening;
 
 public class ManagerInstantiator : MonoBehaviour {

@@ -612,7 +612,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		CharlestonManager.Instance.SubmitHandsReviewCompleteVote (player, _vote);
+		CharlestonManager.Instance.SubmitHandsReviewCompleteVote (player, _vote, false);
 	}
 
 	[PunRPC]
@@ -622,7 +622,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		CharlestonManager.Instance.SubmitSecondCharlestonVote (player, _vote);
+		CharlestonManager.Instance.SubmitSecondCharlestonVote (player, _vote, false);
 	}
 
 	[PunRPC]

@@ -971,7 +971,7 @@ public class Player : MonoBehaviour {
         MakeCall(TileCallType.MahJongg, SetType.None, 0, true);
     }
 
-    public void MakeCall(TileCallType _callType, SetType _setType, int tilesForSet = 0, bool shouldSubmitToMultiplayer = true) {
+    public void MakeCall(TileCallType _callType, SetType _setType = SetType.None, int tilesForSet = 0, bool shouldSubmitToMultiplayer = true) {
         
         if (PlayerManager.Instance.localPlayer == this) {
             Debug.Log("MakeCall - Player made thier call (" + _callType + ") - about to HideCallTileButtons");

@@ -122,7 +122,7 @@ public class Rack : MonoBehaviour
             
             AddTilesToSet(_tilesToMove);
 		}
-		else if(_tileCall.callType == CallType.Mahjongg)
+		else if(_tileCall.callType == TileCallType.MahJongg)
         {
             // A Mahjongg call puts the tile in the hand, not in a set, because the whole hand is
             // then checked.

@@ -61,7 +61,7 @@ public class UIPanelExitGame : UIPanel
                 }
                 else
                 {
-                    if (GlobalSettings.multiplayerGameType == GlobalSettings.MultiplayerGameType.BattleRoyale)
+                    if (GlobalSettings.multiplayerGameType == MultiplayerGameType.BattleRoyale)
                     {
                         if (!UIManagerMain.Instance.panelMultiplayerNav.m_MenuHasBeenCompleted)
                         {

@@ -53,7 +53,7 @@ public class UIPanelFeedback : UIPanel
     /// <summary>
     /// Queues a notice; it appears at once only if none is being shown.
     /// </summary>
-    public void ShowFeedback(string _feedbackMessage, bool _isPositive)
+    public void ShowFeedback(string _feedbackMessage, bool _isPositive = false)
     {
         Feedback feedback = new Feedback();
         feedback.feedbackMessage = _feedbackMessage;

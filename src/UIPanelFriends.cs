@@ -74,7 +74,7 @@ public class UIPanelFriends : UIPanel
         friendElements.Add(friendElementGameObject.GetComponent<UIFriendElement>());
     }
 
-    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack)
+    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack, bool _shouldPulseScale = false)
     {
         base.Show(_time, _delay, _ease, false);
         AnalyticsManager.Instance.LogMainMenuEvent(GoogleAnalyticsTypeEnum.EventsToTrack.NavClick_FriendsMenu);
@@ -143,7 +143,7 @@ public class UIPanelFriends : UIPanel
         }, true);
     }
 
-    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack)
+    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack, bool _deactivateOnComplete = true)
     {
         ComponentUtils.GetOrAddComponent<UIMenuNavButton>(closeButton).Hide(_time, _delay, _ease);
         ComponentUtils.GetOrAddComponent<UIMenuNavButton>(friendsListButton).Show(_time, _delay, _ease);

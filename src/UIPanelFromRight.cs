@@ -25,13 +25,13 @@ public class UIPanelFromRight : UIPanel
         }
     }
 
-    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack)
+    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack, bool _shouldPulseScale = false)
     {
         base.Show(_time, _delay, _ease, false);
         AudioController.Play("DragStone-In");
     }
 
-    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack)
+    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack, bool _deactivateOnComplete = true)
     {
         base.Hide(_time, _delay, _ease, true);
         AudioController.Play("DragStone-Out");

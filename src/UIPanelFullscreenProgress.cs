@@ -36,12 +36,12 @@ public class UIPanelFullscreenProgress : UIPanel
         }
     }
 
-    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack)
+    public override void Show(float _time = 0.4f, float _delay = 0f, Ease _ease = Ease.OutBack, bool _shouldPulseScale = false)
     {
         base.Show(_time, _delay, _ease, false);
     }
 
-    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack)
+    public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack, bool _deactivateOnComplete = true)
     {
         base.Hide(_time, _delay, _ease, true);
     }

@@ -316,7 +316,7 @@ public class UIPanelGameplay : UIPanel {
 	public void OnAutoSortButton(){
 		AnalyticsManager.Instance.LogGameEvent( GoogleAnalyticsTypeEnum.EventsToTrack.NavClick_SortTiles );
 
-		PlayerManager.Instance.localPlayer.rack.SortTiles();
+		PlayerManager.Instance.localPlayer.rack.SortTiles(0.5f, true);
 	}
 	
 	public void ShowDefineJokerButton(){

@@ -177,7 +177,7 @@ public class UIPanelInstructionsActions : UIPanel
             else
                 AnalyticsManager.Instance.LogEvent(GoogleAnalyticsTypeEnum.EventTypes.RandomMatch_Game, eventName);
         }
-        CharlestonManager.Instance.SubmitSecondCharlestonVote(PlayerManager.Instance.localPlayer, _vote);
+        CharlestonManager.Instance.SubmitSecondCharlestonVote(PlayerManager.Instance.localPlayer, _vote, true);
     }
 
     public void OnSelectCourtesyNumber(int _courtesyTileCount)

@@ -1,0 +1,15 @@
+// Stand-in for ExitGames.Client.Photon.Hashtable (Photon client library): a dictionary whose
+// indexer gives null for a missing key.
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+	public class Hashtable : Dictionary<object, object>
+	{
+		public new object this[object key]
+		{
+			get { return TryGetValue(key, out var value) ? value : null; }
+			set { base[key] = value; }
+		}
+	}
+}
