@@ -124,6 +124,7 @@ public class HandManager : MonoBehaviour
                 dotTiles = dotTiles.Where(tile => tile.isJoker == false).ToArray();
                 dragonTiles = dragonTiles.Where(tile => tile.isJoker == false).ToArray();
                 windTiles = windTiles.Where(tile => tile.isJoker == false).ToArray();
+                flowerTiles = flowerTiles.Where(tile => tile.isJoker == false).ToArray();
             }
 
             //Do not add collections that do not have any tiles

@@ -85,6 +85,7 @@ namespace UnityEngine
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (req.m_Type0 != null && !GetComponent(req.m_Type0)) AddComponent(req.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitSerializedFields(c);
 			Attach(c);
 			if (c is MonoBehaviour mb) Engine.Added(mb);
 			return c;

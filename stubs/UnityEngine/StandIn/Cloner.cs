@@ -1,6 +1,8 @@
-// Part of the engine stand-in: Instantiate's copy of a GameObject with its children and
-// components. Serialized fields are copied the engine's way (public or [SerializeField], lists,
-// arrays and [Serializable] classes by value); references into the copied hierarchy point at the copy.
+// Part of the engine stand-in: the engine's serialization of component fields. A new component's
+// serialized fields are never null (empty strings, lists and arrays, new [Serializable] objects);
+// Instantiate copies a GameObject with its children and components, serialized fields the engine's
+// way (public or [SerializeField], lists, arrays and [Serializable] classes by value), references
+// into the copied hierarchy pointing at the copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +26,10 @@ namespace UnityEngine.StandIn
 				copy.name = original.name + "(Clone)";
 				foreach (var pair in map)
 					if (pair.Key is Component c && !(c is Transform))
+					{
 						CopyFields(c, pair.Value, map, c.GetType().Assembly == typeof(Cloner).Assembly, 0);
+						InitSerializedFields(pair.Value);
+					}
 			}
 			finally { Engine.building = wasBuilding; }
 			if (!Engine.building && copy.activeInHierarchy) Engine.Activated(copy);
@@ -63,6 +68,26 @@ namespace UnityEngine.StandIn
 			}
 			if (!original.activeSelf) copy.SetActive(false);
 			return copy;
+		}
+
+		/// <summary>Fills the null serialized fields of a new game component, as deserializing it would.</summary>
+		public static void InitSerializedFields(object target, int depth = 0)
+		{
+			if (target.GetType().Assembly == typeof(Cloner).Assembly || depth > 7) return;
+			foreach (var f in Fields(target.GetType(), false))
+			{
+				if (f.GetValue(target) != null) continue;
+				Type type = f.FieldType;
+				if (type == typeof(string)) f.SetValue(target, "");
+				else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(type));
+				else if (type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+				{
+					var value = Activator.CreateInstance(type);
+					InitSerializedFields(value, depth + 1);
+					f.SetValue(target, value);
+				}
+			}
 		}
 
 		static IEnumerable<FieldInfo> Fields(Type type, bool all)
