@@ -162,13 +162,13 @@ namespace Host
 			return Engine.Objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
 		}
 
-		/// <summary>Each active text with its object's path, then the local rack's tiles.</summary>
+		/// <summary>Each text on screen (active, not faded out) with its object's path, then the local rack's tiles.</summary>
 		public static string Show()
 		{
 			var output = new StringBuilder();
 			foreach (var go in Engine.Objects.ToList())
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || FadedOut(go.transform)) continue;
 				string text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_InputField>()?.text;
 				if (!string.IsNullOrEmpty(text)) output.AppendLine(Path(go.transform) + ": " + text);
 			}
@@ -177,6 +177,16 @@ namespace Host
 				.OrderBy(go => go.transform.localPosition.x).Select(go => go.name);
 			output.AppendLine("Rack: " + string.Join(" ", rack));
 			return output.ToString();
+		}
+
+		static bool FadedOut(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				var group = t.GetComponent<CanvasGroup>();
+				if (group && group.alpha < 0.01f) return true;
+			}
+			return false;
 		}
 
 		static string Path(Transform t)

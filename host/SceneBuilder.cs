@@ -11,7 +11,7 @@ namespace Host
 
 		public static void RegisterAll()
 		{
-			Engine.RegisterScene(MainMenuScene, () => { });
+			Engine.RegisterScene(MainMenuScene, Host.MainMenuScene.Build);
 		}
 	}
 }
