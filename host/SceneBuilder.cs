@@ -12,6 +12,7 @@ namespace Host
 		public static void RegisterAll()
 		{
 			Engine.RegisterScene(MainMenuScene, Host.MainMenuScene.Build);
+			Engine.RegisterScene(GameScene.Name, GameScene.Build);
 		}
 	}
 }
