@@ -13,6 +13,7 @@ namespace Host
 		{
 			Engine.RegisterScene(MainMenuScene, Host.MainMenuScene.Build);
 			Engine.RegisterScene(GameScene.Name, GameScene.Build);
+			Engine.RegisterScene(HandEvaluationTestScene.Name, HandEvaluationTestScene.Build);
 		}
 	}
 }
