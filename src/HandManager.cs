@@ -107,13 +107,14 @@ public class HandManager : MonoBehaviour
             Dictionary<Suit, Tile[]> tileTypes = new Dictionary<Suit, Tile[]>();
 
             // Each bucket is sorted by value, so GroupBy in the matching loop yields groups in
-            // ascending value order.
-            Tile[] bamTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Bam).OrderBy(tile => tile.value).ToArray();
-            Tile[] cracTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Crak).OrderBy(tile => tile.value).ToArray();
-            Tile[] dotTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Dot).OrderBy(tile => tile.value).ToArray();
-            Tile[] dragonTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Dragon).OrderBy(tile => tile.value).ToArray();
-            Tile[] windTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Wind).OrderBy(tile => tile.value).ToArray();
-            Tile[] flowerTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Flower).OrderBy(tile => tile.value).ToArray();
+            // ascending value order. Within a value, defined jokers come first, so a set that allows
+            // jokers takes them and leaves the natural tiles for a later set that does not.
+            Tile[] bamTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Bam).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
+            Tile[] cracTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Crak).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
+            Tile[] dotTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Dot).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
+            Tile[] dragonTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Dragon).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
+            Tile[] windTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Wind).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
+            Tile[] flowerTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Flower).OrderBy(tile => tile.value).ThenBy(tile => !tile.isJoker).ToArray();
             Tile[] jokerTiles = evaluatingTiles.Where(tile => tile.suit == Suit.Joker).OrderBy(tile => tile.value).ToArray();
 
             //If Hand cannot use Jokers, change our suit collections to exclude jokers
@@ -661,7 +662,7 @@ public class HandManager : MonoBehaviour
         hand.handLongDescription = "Sequence of 7 numbers paired in 1 suit";
         hand.handShortDescription = ReplaceColorsInShortDescription("BL33 44 55 66 77 88 99!");
         hand.handType = HandType.Pairs;
-        hand.sets.Add(Set.CreateSet(2, SetSuitConditions.BamCrakOrDot, SetValueConditions.OfAKind_FirstInConsecutiveSets, true));
+        hand.sets.Add(Set.CreateSet(2, SetSuitConditions.BamCrakOrDot, SetValueConditions.OfAKind_FirstInConsecutiveSets, false));
         // Every later pair is chained to the pair before it through ConsecutiveToSetX and shares
         // set 0's suit. Example: a first pair of 3s requires 4s, then 5s, up to 9s.
         hand.sets.Add(Set.CreateSet(2, SetSuitConditions.SameAsSetX, hand.sets[0], SetValueConditions.OfAKind_ConsecutiveToSetX, hand.sets[0], false));
