@@ -126,6 +126,8 @@ namespace Host
 			root.panelFromLeft = Make<UIPanelFromLeft>("panelFromLeft", canvas);
 			root.panelSettings = Make<UIPanelSettings>("panelSettings", canvas, true, settings =>
 			{
+				settings.musicVolume = 1;
+				settings.sfxVolume = 1;
 				foreach (var toggle in new[] { "musicToggleButton", "sfxToggleButton", "notificationsToggleButton" })
 				{
 					var button = UI(toggle, settings.transform);

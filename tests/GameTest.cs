@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine.StandIn;
 using Xunit;
@@ -27,6 +28,22 @@ namespace Game.Tests
 		protected void Run(params string[] commands)
 		{
 			foreach (var command in commands) host.Execute(command);
+		}
+
+		/// <summary>What the commands print.</summary>
+		protected string Printed(params string[] commands)
+		{
+			var standardOutput = Console.Out;
+			var output = new StringWriter();
+			Console.SetOut(output);
+			try { Run(commands); }
+			finally { Console.SetOut(standardOutput); }
+			return output.ToString();
+		}
+
+		protected static T Find<T>() where T : UnityEngine.Component
+		{
+			return Engine.Objects.Select(go => go.GetComponent<T>()).First(c => c);
 		}
 
 		public void Dispose()
