@@ -147,14 +147,12 @@ namespace Host
 		{
 			Type type = findType(typeName);
 			if (type == null) { Console.WriteLine("No component type " + typeName); return null; }
-			foreach (var go in Engine.Objects)
-				if (go.activeInHierarchy && (objectName == null || go.name == objectName))
-				{
-					var c = go.GetComponent(type);
-					if (c) return c;
-				}
-			Console.WriteLine("No active object with " + typeName + (objectName == null ? "" : " named " + objectName));
-			return null;
+			var found = Engine.Objects.Where(go => !go.transform.root.gameObject.isPrefab && (objectName == null || go.name == objectName))
+				.Select(go => go.GetComponent(type)).Where(c => c).ToList();
+			// an active one first; else the only one, hidden, as a button's listener may still reach it
+			var component = found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? (found.Count == 1 ? found[0] : null);
+			if (!component) Console.WriteLine("No active object with " + typeName + (objectName == null ? "" : " named " + objectName));
+			return component;
 		}
 
 		static GameObject FindObject(string name)

@@ -101,7 +101,8 @@ namespace Host
 				});
 			});
 			root.panelExitGame = Make<UIPanelExitGame>("panelExitGame", canvas);
-			root.panelUserAccount = Make<UIPanelUserAccount>("panelUserAccount", canvas);
+			root.panelUserAccount = Make<UIPanelUserAccount>("panelUserAccount", canvas, true,
+				account => account.loadingIdicator = SpinnerHolder(account.transform).AddComponent<UILoadingIndicator>());
 			root.panelMultiplayerError = Make<UIPanelMultiplayerError>("panelMultiplayerError", canvas);
 			root.panelFriends = Make<UIPanelFriends>("panelFriends", canvas, true, friends =>
 			{
