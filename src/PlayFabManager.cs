@@ -153,7 +153,7 @@ public class PlayFabManager : MonoBehaviour {
             SaveOfflineDataToNewPlayFabAccount();
             PushNotificationManager.Instance.RegisterPushNotifications();
         }, error => { //OnError
-            UIManagerMain.Instance.SetUILoggedIn(false, error.Error, string.Empty);
+            UIManagerMain.Instance.SetUILoggedIn(false, error.Error, error.ErrorMessage);
         });
     }
 
@@ -161,7 +161,7 @@ public class PlayFabManager : MonoBehaviour {
 
     public void SendPasswordRecoveryEmail() {
         SendAccountRecoveryEmailRequest request = new SendAccountRecoveryEmailRequest() {
-            Email = localEmailAddress,
+            Email = UIManagerMain.Instance.panelLogin.emailInput.text,
             TitleId = PlayFabSettings.TitleId
         };
 
@@ -236,7 +236,7 @@ public class PlayFabManager : MonoBehaviour {
             UIManagerMain.Instance.panelFeedback.ShowFeedback("Could not send friend invite. Please check your internet connection and try again.", false);
 
             if (OnResult != null) {
-                OnResult(true, _recipientPlayFabId);
+                OnResult(false, _recipientPlayFabId);
             }
         });
     }
@@ -453,7 +453,7 @@ public class PlayFabManager : MonoBehaviour {
         if (!loggedIn && !CanLoginWithSavedData()) {
             string offlinePointsString = "offlinePointsLost";
             int offlinePointsLost = UEncryptPrefs.GetInt(offlinePointsString, 0);
-            offlinePointsLost += _pointsToTake;
+            offlinePointsLost -= _pointsToTake;
             UEncryptPrefs.SetInt(offlinePointsString, offlinePointsLost);
             PlayerPrefs.Save();
 
@@ -542,9 +542,9 @@ public class PlayFabManager : MonoBehaviour {
     //-----------------------------------------------------------------
 
     void SaveOfflineDataToNewPlayFabAccount() {
-        int pointsWon = UEncryptPrefs.GetInt("offlinePointsWon");
-        int pointsLost = UEncryptPrefs.GetInt("offlinePointsLost");
-        int feathers = UEncryptPrefs.GetInt("offlineFeathers");
+        int pointsWon = UEncryptPrefs.GetInt("offlinePointsWon", 0);
+        int pointsLost = UEncryptPrefs.GetInt("offlinePointsLost", 0);
+        int feathers = UEncryptPrefs.GetInt("offlineFeathers", 0);
 
         UEncryptPrefs.DeleteKey("offlinePointsWon");
         UEncryptPrefs.DeleteKey("offlinePointsLost");
@@ -773,7 +773,7 @@ public class PlayFabManager : MonoBehaviour {
             if (result.InfoResultPayload.UserData.ContainsKey("PointsLost")) { int.TryParse(result.InfoResultPayload.UserData["PointsLost"].Value, out pointsLost); }
             if (result.InfoResultPayload.UserData.ContainsKey("Feathers")) { int.TryParse(result.InfoResultPayload.UserData["Feathers"].Value, out feathers); }
 
-            int points = 10000 + pointsWon - pointsLost;
+            int points = 10000 + pointsWon + pointsLost;
 
             PlayFabInfo info = new PlayFabInfo();
             info.username = result.InfoResultPayload.AccountInfo.Username;
@@ -829,7 +829,7 @@ public class PlayFabManager : MonoBehaviour {
 
     public void SetInvitesAsSeen(GameInvite[] _gameInvites) {
         foreach (var invite in _gameInvites) {
-            PlayerPrefs.SetString(invite.inviteId + ":Seen", "true");
+            UEncryptPrefs.SetString(invite.inviteId + ":Seen", "true");
         }
         PlayerPrefs.Save();
     }

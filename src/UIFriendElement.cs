@@ -55,7 +55,7 @@ public class UIFriendElement : MonoBehaviour
 			addFriendButton.gameObject.GetOrAddComponent<UIMenuNavButton>().Show(0, 0, Ease.OutBack);
 			addFriendButton.interactable = _allowAddFriendBtn;
 		}
-		else if (_menuType == FriendMenuType.YourFriends)
+		else if (_menuType == FriendMenuType.FriendsList)
 		{ 
 			removeFriendButton.gameObject.GetOrAddComponent<UIMenuNavButton>().Show(0, 0, Ease.OutBack);
 		}
