@@ -379,7 +379,7 @@ public class MultiplayerManager : PunBehaviour
 		}
 		Player nextPlayer = GetPlayerFromSeat(_nextPlayersTurn);
 		nextPlayer.CheckIfShouldBeReplacedByBot ();
-		PlayerManager.Instance.StartNextTurn (_nextPlayersTurn, _shouldPickupFromWall);
+		PlayerManager.Instance.StartNextTurn (_nextPlayersTurn, _shouldPickupFromWall, false);
 	}
 
     private void SetGameSpeedFromRoomOptions()
@@ -399,7 +399,7 @@ public class MultiplayerManager : PunBehaviour
 		if (reconnectingToRoom) {
 			return;
 		}
-		GameManager.Instance.SetGameState(_gameState);
+		GameManager.Instance.SetGameState(_gameState, false);
 	}
 
 	[PunRPC]
@@ -483,7 +483,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		PlayerManager.Instance.ReceivedRollResult(player, _result);
+		PlayerManager.Instance.ReceivedRollResult(player, _result, false);
 	}
 
 	[PunRPC]
@@ -501,7 +501,7 @@ public class MultiplayerManager : PunBehaviour
 		if (reconnectingToRoom) {
 			return;
 		}
-		DeckManager.Instance.ReceivedWallBreakRoll(_result);
+		DeckManager.Instance.ReceivedWallBreakRoll(_result, false);
 	}
 
 	[PunRPC]
@@ -570,7 +570,7 @@ public class MultiplayerManager : PunBehaviour
 		if (reconnectingToRoom) {
 			return;
 		}
-		CharlestonManager.Instance.StartNextCharlestonRound(_charlestonState);
+		CharlestonManager.Instance.StartNextCharlestonRound(_charlestonState, false);
 	}
 
 	[PunRPC]
@@ -596,7 +596,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		player.SubmitTilesToPass (_tilesPassed);
+		player.SubmitTilesToPass (_tilesPassed, false);
 	}
 
 	[PunRPC]
@@ -632,7 +632,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		CharlestonManager.Instance.SubmitCourtesyPassVote (player, _tilesToPass);
+		CharlestonManager.Instance.SubmitCourtesyPassVote (player, _tilesToPass, false);
 	}
 	#endregion
 	#region Gameplay RPCs
@@ -647,7 +647,7 @@ public class MultiplayerManager : PunBehaviour
 		}
 		Player player = GetPlayerFromId(_playerId);
 		Tile tile = DeckManager.Instance.GetTileFromId(_tileId);
-		player.rack.DiscardTile (tile);
+		player.rack.DiscardTile (tile, false);
 	}
 
 	[PunRPC]
@@ -660,7 +660,7 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		Player player = GetPlayerFromId(_playerId);
-		player.MakeCall(_callType, _setType, _tilesForSet);
+		player.MakeCall(_callType, _setType, _tilesForSet, false);
 	}
 
 	[PunRPC]
@@ -682,7 +682,7 @@ public class MultiplayerManager : PunBehaviour
 		Debug.Log("PUNCallMahJongg: Player = " + _playerId + " -- Hand = " + _handIndex);
 		player.winningHand = HandManager.Instance.hands[_handIndex];
         player.lastTileCameFromCall = _finalTileFromCall;
-		player.CallMahJongg(player);
+		player.CallMahJongg(player, false);
 	}
 
 	[PunRPC]
@@ -697,7 +697,7 @@ public class MultiplayerManager : PunBehaviour
 		if (reconnectingToRoom) {
 			return;
 		}
-		PlayerManager.Instance.ReadyForNextTurn (_calledPlayer, _shouldPickupFromWall);
+		PlayerManager.Instance.ReadyForNextTurn (_calledPlayer, _shouldPickupFromWall, false);
 	}
 
 	[PunRPC]
@@ -838,7 +838,7 @@ public class MultiplayerManager : PunBehaviour
 			if (GameManager.Instance.gameState != GameState.GameOver) {
 				Player nextPlayer = GetPlayerFromSeat(_nextPlayersTurn);
 				nextPlayer.CheckIfShouldBeReplacedByBot ();
-				PlayerManager.Instance.StartNextTurn (_nextPlayersTurn, _nextPlayerShouldPickupTile);
+				PlayerManager.Instance.StartNextTurn (_nextPlayersTurn, _nextPlayerShouldPickupTile, false);
 			}
     }
 	#endregion // Gameplay RPCs
