@@ -43,7 +43,7 @@ public class UIPanelMultiplayerNav : UIPanel {
   }
 
   public void Show(float _time = .4f, float _delay = 0f, DG.Tweening.Ease _ease = DG.Tweening.Ease.OutBack) {
-    // Each opening resets speed to Normal and clears the completion flags before fetching invites.
+    // Each opening resets speed to Slow and clears the completion flags before fetching invites.
     base.Show(_time, _delay, _ease);
 
     ComponentUtils.GetOrAddComponent<UIObject>(nothingPending).HideImmediate();
@@ -81,7 +81,7 @@ public class UIPanelMultiplayerNav : UIPanel {
   public void OnHostGameButton() {
     // The speed is saved to global settings before hiding, since the next panels and the game read
     // it from there.
-    GlobalSettings.gameSpeed = m_IsFastGame ? GameSpeed.Fast : GameSpeed.Normal;
+    GlobalSettings.gameSpeed = m_IsFastGame ? GameSpeed.Fast : GameSpeed.Slow;
     m_MenuHasBeenCompleted = true;
     Hide();
     GameManager.Instance.AnimInMPCamera();
