@@ -31,10 +31,10 @@ public class AnalyticsManager : MonoBehaviour {
 
     public void LogGameEvent(GoogleAnalyticsTypeEnum.EventsToTrack _eventType) {
         // Singleplayer is checked first and wins over multiplayerGameType; any multiplayer type
-        // other than WithFriends is reported as RandomMatch_Game.
+        // other than PlayWithFriends is reported as RandomMatch_Game.
         if (GlobalSettings.isSingleplayer) {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.SinglePlayer_Game, _eventType, string.Empty, -1);
-        } else if (GlobalSettings.multiplayerGameType == MultiplayerGameType.WithFriends) {
+        } else if (GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends) {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.PlayWithFriends_Game, _eventType, string.Empty, -1);
         } else {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.RandomMatch_Game, _eventType, string.Empty, -1);
@@ -44,7 +44,7 @@ public class AnalyticsManager : MonoBehaviour {
     public void LogGameEvent(string _eventStr) {
         if (GlobalSettings.isSingleplayer) {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.SinglePlayer_Game, _eventStr, string.Empty, -1);
-        } else if (GlobalSettings.multiplayerGameType == MultiplayerGameType.WithFriends) {
+        } else if (GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends) {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.PlayWithFriends_Game, _eventStr, string.Empty, -1);
         } else {
             LogEvent(GoogleAnalyticsTypeEnum.EventTypes.RandomMatch_Game, _eventStr, string.Empty, -1);

@@ -2,8 +2,5 @@ public enum MultiplayerGameType
 {
 	QuickMatch,
 	PlayWithFriends,
-	PlayWithClosedGroup,
-	Invite,
-	WithFriends,
-	BattleRoyale
+	Invite
 }

@@ -61,7 +61,7 @@ public class UIPanelExitGame : UIPanel
                 }
                 else
                 {
-                    if (GlobalSettings.multiplayerGameType == MultiplayerGameType.BattleRoyale)
+                    if (GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends)
                     {
                         if (!UIManagerMain.Instance.panelMultiplayerNav.m_MenuHasBeenCompleted)
                         {

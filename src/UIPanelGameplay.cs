@@ -104,7 +104,7 @@ public class UIPanelGameplay : UIPanel {
 		// The waiting text is only set for multiplayer games. In single player it is left as it
 		// was.
 		if( GlobalSettings.isSingleplayer == false ){
-			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithClosedGroup ){
+			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends ){
 				guestsMessageText.text = "Waiting for host to start the game";
 			}
 			else{
@@ -390,7 +390,7 @@ public class UIPanelGameplay : UIPanel {
 
 		// Display message to guests.
 		if( GlobalSettings.isSingleplayer == false ){
-			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithClosedGroup ){
+			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends ){
 				// In closed-group games only guests see the waiting message, because the host gets
 				// the start button instead.
 				if( PhotonNetwork.isMasterClient == false ){
@@ -516,7 +516,7 @@ public class UIPanelGameplay : UIPanel {
 			quitButton.GetOrAddComponent<UIMenuNavButton>().Show( 0.4f, 0f, Ease.OutBack );
 			chatButton.GetOrAddComponent<UIMenuNavButton>().Show( 0.4f, 0f, Ease.OutBack );
 			
-			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithClosedGroup ){
+			if( GlobalSettings.multiplayerGameType == MultiplayerGameType.PlayWithFriends ){
 				inviteFriendsButton.GetOrAddComponent<UIMenuNavButton>().Show( 0.4f, 0f, Ease.OutBack );
 			}
 		});
