@@ -63,6 +63,8 @@ namespace Host
 			root.panelQuickMatchNav = Make<UIPanelQuickMatchNav>("panelQuickMatchNav", canvas);
 			root.panelGameplay = Make<UIPanelGameplay>("panelGameplay", canvas, true, gameplay =>
 			{
+				gameplay.guestsWaitingMessage = UI("guestsWaitingMessage", gameplay.transform);
+				gameplay.guestsMessageText = Text<TextMeshProUGUI>("guestsMessageText", gameplay.guestsWaitingMessage.transform, "");
 				gameplay.playerButtons = new UIButtonPlayer[4];
 				for (int i = 0; i < 4; i++)
 					gameplay.playerButtons[i] = Make<UIButtonPlayer>("PlayerButton" + i, gameplay.transform, true,
