@@ -1,6 +1,5 @@
 public enum GameSpeed
 {
 	Slow,
-	Normal,
 	Fast
 }
