@@ -277,7 +277,7 @@ public class DeckManager : MonoBehaviour
 
                     if (PlayerManager.Instance.players.Length > playerIndex)
                     {
-                        PlayerManager.Instance.players[playerIndex].AddTileToRack(tilesToBeDealt[0], true);
+                        PlayerManager.Instance.players[playerIndex].AddTileToRack(tilesToBeDealt[0], true, true);
                     }
 
                     tilesToBeDealt.RemoveAt(0);
@@ -299,7 +299,7 @@ public class DeckManager : MonoBehaviour
                 yield return new WaitForSeconds(1f);
             }
 
-            PlayerManager.Instance.players[playerIndex].AddTileToRack(tilesToBeDealt[0], true);
+            PlayerManager.Instance.players[playerIndex].AddTileToRack(tilesToBeDealt[0], true, true);
             tilesToBeDealt.RemoveAt(0);
 
             yield return new WaitForSeconds(0.01f);
@@ -315,7 +315,7 @@ public class DeckManager : MonoBehaviour
 
         if (PlayerManager.Instance.players.Length > 0)
         {
-            PlayerManager.Instance.players[0].AddTileToRack(tilesToBeDealt[0], true);
+            PlayerManager.Instance.players[0].AddTileToRack(tilesToBeDealt[0], true, true);
         }
 
         tilesToBeDealt.RemoveAt(0);

@@ -453,7 +453,7 @@ public class PlayFabManager : MonoBehaviour {
         if (!loggedIn && !CanLoginWithSavedData()) {
             string offlinePointsString = "offlinePointsLost";
             int offlinePointsLost = UEncryptPrefs.GetInt(offlinePointsString, 0);
-            offlinePointsLost += _pointsToTake;
+            offlinePointsLost -= _pointsToTake;
             UEncryptPrefs.SetInt(offlinePointsString, offlinePointsLost);
             PlayerPrefs.Save();
 
