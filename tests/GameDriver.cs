@@ -53,7 +53,8 @@ namespace Game.Tests
 
 		protected void Wait(Func<bool> condition, float seconds, string what)
 		{
-			if (!Until(condition, seconds)) throw new TimeoutException("Waited in vain for " + what + "\n" + Log.ToString().Split('\n').Reverse().Take(60).Reverse().Aggregate((a, b) => a + "\n" + b));
+			// The end of what the program printed tells where the game stood.
+			if (!Until(condition, seconds)) throw new TimeoutException("Waited in vain for " + what + ":\n" + string.Join("\n", Log.ToString().Split('\n').TakeLast(40)));
 		}
 
 		/// <summary>

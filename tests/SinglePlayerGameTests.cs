@@ -97,11 +97,11 @@ namespace Game.Tests
 			// The local player draws (East starts with fourteen), picks a tile and discards it.
 			Wait(() => { Feed(bot, Suit.Flower, 0); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
 			Assert.Equal(14, Local.rack.tiles.Count);
-			Tile red = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 0));
-			Click(red);
-			Assert.Same(red, Local.rack.selectedTileForDiscard);
+			Tile white = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 0));
+			Click(white);
+			Assert.Same(white, Local.rack.selectedTileForDiscard);
 			Run("call UIPanelGameplay.OnDiscardTile");
-			Assert.Same(red, Deck.discardedTiles.Last());
+			Assert.Same(white, Deck.discardedTiles.Last());
 			Assert.Equal(13, Local.rack.tiles.Count);
 
 			// The next bot pungs it; with three jokers the local player may call a kong on any discard (a call nearer in turn may win it).
@@ -128,14 +128,14 @@ namespace Game.Tests
 			Assert.All(Local.rack.setTiles, t => Assert.True(Is(t, called.suit, called.value)));
 			Assert.Equal(wall, Deck.tilesToBeDealt.Count);
 
-			// The other red dragon completes the bot's hand: it calls Mah Jongg on the discard.
-			red = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 0));
-			Click(red);
+			// The other white dragon completes the bot's hand: it calls Mah Jongg on the discard.
+			white = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 0));
+			Click(white);
 			Run("call UIPanelGameplay.OnDiscardTile");
 			Wait(() => PlayerManager.Instance.winner, 10, "the bot's Mah Jongg");
 			Assert.Same(bot, PlayerManager.Instance.winner);
 			Assert.True(bot.lastTileCameFromCall);
-			Assert.Contains(red, bot.rack.tiles);
+			Assert.Contains(white, bot.rack.tiles);
 			Wait(() => Players.All(p => p == bot || p.uiScoreOperationElement.queuedOperations.Count > 0), 2, "the scores");
 			int points = bot.winningHand.points;
 			Assert.Equal($"Hand points {-points} | Jokerless hand: x2 2 | Game won from discarded tile: x2 2", Titles(Local));
@@ -177,7 +177,7 @@ namespace Game.Tests
 				return new Dictionary<Player, string> { { Local, "R2 R2" }, { bot, "R2 J R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F" } };
 			});
 
-			// The bot pungs the local player's white dragon with its joker, which it defined as one.
+			// The bot pungs the local player's red dragon with its joker, which it defined as one.
 			Wait(() => { Feed(bot, Suit.Flower, 0); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
 			Click(Local.rack.tiles.First(t => Is(t, Suit.Dragon, 2)));
 			Run("call UIPanelGameplay.OnDiscardTile");
@@ -185,18 +185,18 @@ namespace Game.Tests
 			Assert.All(bot.rack.setTiles, t => Assert.True(Is(t, Suit.Dragon, 2)));
 			Tile[] exposed = bot.rack.setTiles.ToArray();
 
-			// On the next turn the other white dragon takes the joker from the bot's pung.
+			// On the next turn the other red dragon takes the joker from the bot's pung.
 			Wait(() =>
 			{
 				Feed(bot, Suit.Flower, 0);
 				if (!Local.myTurn) PlayLocal(t => Is(t, Suit.Dragon, 2));
 				return Local.myTurn && Shown(bot.playerButton.stealJokerButton);
 			}, 60, "the steal button");
-			Tile white = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 2));
+			Tile red = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 2));
 			Run("call " + bot.playerButton.name + "/UIButtonPlayer.OnStealJokerButton", "call StealJokerButton(Clone)/UIButtonStealJoker.OnButton");
 			Tile joker = Assert.Single(exposed, t => Local.rack.tiles.Contains(t));
 			Assert.True(joker.isJoker);
-			Assert.Equal(exposed.Except(new[] { joker }).Append(white).OrderBy(t => t.tileId), bot.rack.setTiles.OrderBy(t => t.tileId));
+			Assert.Equal(exposed.Except(new[] { joker }).Append(red).OrderBy(t => t.tileId), bot.rack.setTiles.OrderBy(t => t.tileId));
 			Assert.Equal(14, Local.rack.tiles.Count);
 
 			// The local player defines the joker as the north wind, then undefines it.
@@ -244,8 +244,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDebugShortcutsBugReportAndVersionLabel()
+		public void DebugKeysSortDiscardsSetTheNextTileAndForceAWinAndTheBugReportMailsTheLog()
 		{
+			// The menu shows the version label.
 			host.Start("MainMenuScene");
 			Wait(() => Host.CommandInterpreter.Show().Contains("panelMainMenu/VersionNumber: v1.0.0"), 10, "the version label");
 			StartGame(true);
