@@ -108,11 +108,12 @@ namespace Game.Tests
 			return true;
 		}
 
-		/// <summary>Gives the player this face from the wall when it is the next to draw.</summary>
-		protected void Feed(Player player, Suit suit, int value)
+		/// <summary>Gives this face from the wall to the next player to draw, if it is one of those meant.</summary>
+		protected void Feed(Func<Player, bool> meant, Suit suit, int value)
 		{
 			var players = PlayerManager.Instance;
-			if (Players[players.nextPlayersTurn] == player && players.currentPlayersTurn != player) SetNextWallTile(suit, value);
+			Player next = Players[players.nextPlayersTurn];
+			if (next != players.currentPlayersTurn && meant(next) && Deck.tilesToBeDealt.Count > 0) SetNextWallTile(suit, value);
 		}
 
 		/// <summary>Clicks rack tiles to select them, as the player does with the mouse.</summary>

@@ -20,6 +20,19 @@ namespace Game.Tests
 
 		static Player After(Player player, int seats) { return Seat((SeatPosition)(((int)player.seat.seatPosition + seats) % 4)); }
 
+		/// <summary>
+		/// These hands, and thirteen flowers to every other bot: no hand within their reach, and no
+		/// call on a flower, which they do not lack. Fed flowers too, no bot draws a tile it could use.
+		/// </summary>
+		static Dictionary<Player, string> Deal(params (Player player, string faces)[] hands)
+		{
+			var deal = Players.Where(p => p.isNpc).ToDictionary(p => p, p => string.Join(" ", Enumerable.Repeat("F", 13)));
+			foreach (var hand in hands) deal[hand.player] = hand.faces;
+			return deal;
+		}
+
+		void FeedBotsFlowers() { Feed(p => p.isNpc, Suit.Flower, 0); }
+
 		static string Titles(Player player)
 		{
 			return string.Join(" | ", player.uiScoreOperationElement.queuedOperations.Select(o => o.operationTitle.Replace("\n", " ") + " " + o.value));
@@ -91,11 +104,11 @@ namespace Game.Tests
 			StartGame(true, () =>
 			{
 				bot = After(Local, 1);
-				return new Dictionary<Player, string> { { Local, "R0 R0 J J J" }, { bot, "R0 R0 R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F" } };
+				return Deal((Local, "R0 R0 J J J"), (bot, "R0 R0 R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F"));
 			});
 
 			// The local player draws (East starts with fourteen), picks a tile and discards it.
-			Wait(() => { Feed(bot, Suit.Flower, 0); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
+			Wait(() => { FeedBotsFlowers(); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
 			Assert.Equal(14, Local.rack.tiles.Count);
 			Tile white = Local.rack.tiles.First(t => Is(t, Suit.Dragon, 0));
 			Click(white);
@@ -104,14 +117,14 @@ namespace Game.Tests
 			Assert.Same(white, Deck.discardedTiles.Last());
 			Assert.Equal(13, Local.rack.tiles.Count);
 
-			// The next bot pungs it; with three jokers the local player may call a kong on any discard (a call nearer in turn may win it).
+			// The next bot pungs it; with three jokers the local player may call a kong on any discard.
 			Wait(() => bot.rack.setTiles.Count >= 3, 10, "the bot's pung");
 			Assert.All(bot.rack.setTiles, t => Assert.True(Is(t, Suit.Dragon, 0)));
 			Tile called = null;
 			int wall = 0;
 			Wait(() =>
 			{
-				Feed(bot, Suit.Flower, 0);
+				FeedBotsFlowers();
 				if (Local.rack.setTiles.Count == 0 && Shown(UI.panelGameplay.kongButton) && called != Deck.discardedTiles.Last())
 				{
 					called = Deck.discardedTiles.Last();
@@ -152,9 +165,9 @@ namespace Game.Tests
 		[Fact]
 		public void WhenTheWallRunsOutItIsAWallGameAndNotPlayingAgainQuitsToTheMenu()
 		{
-			// Bots dealt one kind of tile have no hand within reach, so the wall runs out.
-			StartGame(true, () => Players.Where(p => p.isNpc).ToDictionary(p => p, p => string.Join(" ", Enumerable.Repeat("F", 13))));
-			Wait(() => { PlayLocal(); return State == GameState.GameOver; }, 900, "the end of the wall");
+			// Bots dealt and fed flowers have no hand within reach, so the wall runs out.
+			StartGame(true, () => Deal());
+			Wait(() => { FeedBotsFlowers(); PlayLocal(); return State == GameState.GameOver; }, 900, "the end of the wall");
 			Assert.Empty(Deck.tilesToBeDealt);
 			Wait(() => UI.panelEndGame.header.text == "Wall Game", 3, "the wall game");
 			Assert.Null(PlayerManager.Instance.winner);
@@ -174,11 +187,11 @@ namespace Game.Tests
 			StartGame(true, () =>
 			{
 				bot = After(Local, 1);
-				return new Dictionary<Player, string> { { Local, "R2 R2" }, { bot, "R2 J R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F" } };
+				return Deal((Local, "R2 R2"), (bot, "R2 J R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F"));
 			});
 
 			// The bot pungs the local player's red dragon with its joker, which it defined as one.
-			Wait(() => { Feed(bot, Suit.Flower, 0); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
+			Wait(() => { FeedBotsFlowers(); if (!Local.myTurn) PlayLocal(); return Local.myTurn && Shown(UI.panelGameplay.discardButton); }, 30, "the local turn");
 			Click(Local.rack.tiles.First(t => Is(t, Suit.Dragon, 2)));
 			Run("call UIPanelGameplay.OnDiscardTile");
 			Wait(() => bot.rack.setTiles.Any(t => t.isJoker), 10, "the bot's pung");
@@ -188,7 +201,7 @@ namespace Game.Tests
 			// On the next turn the other red dragon takes the joker from the bot's pung.
 			Wait(() =>
 			{
-				Feed(bot, Suit.Flower, 0);
+				FeedBotsFlowers();
 				if (!Local.myTurn) PlayLocal(t => Is(t, Suit.Dragon, 2));
 				return Local.myTurn && Shown(bot.playerButton.stealJokerButton);
 			}, 60, "the steal button");
@@ -214,10 +227,11 @@ namespace Game.Tests
 		[Fact]
 		public void MahJonggScoresEachLoserAndPlayingAgainMovesEverySeatOn()
 		{
-			StartGame(true, () => new Dictionary<Player, string> { { Local, Honors } });
+			StartGame(true, () => Deal((Local, Honors)));
 			Wait(() =>
 			{
-				Feed(Local, Suit.Wind, 3);
+				FeedBotsFlowers();
+				Feed(p => p == Local, Suit.Wind, 3);
 				if (!Local.myTurn) PlayLocal();
 				return Shown(UI.panelGameplay.mahJonggButton);
 			}, 60, "a Mah Jongg hand");
