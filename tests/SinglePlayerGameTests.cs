@@ -55,6 +55,7 @@ namespace Game.Tests
 			Assert.Same(Deck.allTiles[start], Players[0].rack.tiles[0]);
 			Assert.Same(Deck.allTiles[start - 1], Deck.tilesToBeDealt.Last());
 			Assert.Equal(new[] { 14, 13, 13, 13 }, Players.Select(p => p.rack.tiles.Count));
+			// A dealt tile is not picked for discard (East picks on its turn).
 			Assert.Null(Local.rack.selectedTileForDiscard);
 			Assert.Equal("99", Deck.remainingTilesText.text);
 			Assert.Equal(152, Players.SelectMany(p => p.rack.tiles).Concat(Deck.tilesToBeDealt).Distinct().Count());
