@@ -15,6 +15,8 @@ namespace UnityEngine
 		/// <summary>The URLs opened so far, newest last.</summary>
 		public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
 
+		static Application() { StandIn.Engine.resetHooks.Add(OpenedUrls.Clear); }
+
 		public static void OpenURL(string url)
 		{
 			OpenedUrls.Add(url);
