@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Host;
 using UnityEngine.StandIn;
 using Xunit;
@@ -23,6 +27,26 @@ namespace Game.Tests
 			dataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataFolder);
 			Engine.Reset();
+			ResetGameStatics();
+		}
+
+		static Dictionary<FieldInfo, object> initialStatics;
+
+		/// <summary>The game's static state as a new process has it (its statics outlive scenes).</summary>
+		static void ResetGameStatics()
+		{
+			if (initialStatics == null)
+			{
+				initialStatics = new Dictionary<FieldInfo, object>();
+				foreach (var type in typeof(GameManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+				{
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!field.IsLiteral && !field.IsInitOnly) initialStatics[field] = field.GetValue(null);
+				}
+			}
+			foreach (var pair in initialStatics)
+				pair.Key.SetValue(null, pair.Value is ICollection ? Activator.CreateInstance(pair.Value.GetType()) : pair.Value);
 		}
 
 		protected void Run(params string[] commands)
