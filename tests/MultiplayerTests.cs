@@ -196,8 +196,6 @@ namespace Game.Tests
 		[Fact]
 		public void ATurnOrACallNotMadeInTheSlowGamesTimeIsTakenForThePlayer()
 		{
-			// As at a fresh start: no timings left from an earlier game.
-			GlobalSettings.playerTurnTime = GlobalSettings.discardTileTime = GlobalSettings.charlestonTime = 0;
 			HostAndStart();
 			SkipCharleston();
 			// A discard the player could call stays open to them for the 40 s call window.

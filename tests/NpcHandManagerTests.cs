@@ -23,7 +23,6 @@ namespace Game.Tests
 
 		public NpcHandManagerTests()
 		{
-			GlobalSettings.isSingleplayer = true;
 			var managers = new GameObject("Managers");
 			manager = managers.AddComponent<HandManager>();
 			manager.testingHands = true;
