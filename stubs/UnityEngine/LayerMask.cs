@@ -9,7 +9,5 @@ namespace UnityEngine
 			"PlayerTile", "SetTile", "Tile", "OtherPlayersJoker", "UITile" };
 
 		public static int NameToLayer(string layerName) { return Array.IndexOf(layers, layerName); }
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < layers.Length ? layers[layer] : ""; }
 	}
 }

@@ -60,14 +60,6 @@ namespace UnityEngine
 			throw new ArgumentException("Cannot instantiate " + original);
 		}
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			var copy = Instantiate(original);
-			GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-			go.transform.SetParent(parent, false);
-			return (T)copy;
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var copy = Instantiate(original);

@@ -11,7 +11,5 @@ namespace UnityEngine
 			get { if (mat == null) mat = new Material(); return mat; }
 			set { mat = value; }
 		}
-
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 }

@@ -9,7 +9,5 @@ namespace UnityEngine
 		{
 			return Engine.resources.TryGetValue(path, out var asset) ? asset : null;
 		}
-
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 }

@@ -5,8 +5,5 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return StandIn.Engine.FrameTime; } }
-		public static float unscaledDeltaTime { get { return StandIn.Engine.FrameTime; } }
-		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return StandIn.Engine.FrameCount; } }
 	}
 }
