@@ -8,7 +8,7 @@ using UnityEngine.StandIn;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Plays the local human of a single-player game through the typed commands, reading the
+	/// Plays the local human of a game through the typed commands, reading the
 	/// game's state to decide what to click. What the program prints is kept in Log.
 	/// </summary>
 	public abstract class GameDriver : GameTest, IDisposable
@@ -40,13 +40,13 @@ namespace Game.Tests
 			return button.activeInHierarchy && (!group || group.alpha > 0.5f);
 		}
 
-		/// <summary>Runs game time in small steps until the condition holds; false if it never did.</summary>
-		protected bool Until(Func<bool> condition, float seconds, float step = 0.1f)
+		/// <summary>Runs game time in small steps (acting after each) until the condition holds; false if it never did.</summary>
+		protected bool Until(Func<bool> condition, float seconds, float step = 0.1f, Action act = null)
 		{
-			for (float t = 0; t < seconds; t += step)
+			for (float t = 0; t < seconds && !condition(); t += step)
 			{
-				if (condition()) return true;
 				Run(FormattableString.Invariant($"wait {step}"));
+				act?.Invoke();
 			}
 			return condition();
 		}

@@ -16,30 +16,11 @@ namespace Game.Tests
 	/// Multiplayer games through the room-server stand-in, one client: the local human hosts or
 	/// joins, computer players take the empty seats, and the human acts through the typed commands.
 	/// </summary>
-	public class MultiplayerTests : GameTest
+	public class MultiplayerTests : GameDriver
 	{
-		static Player Local { get { return PlayerManager.Instance.localPlayer; } }
-		static GameState State { get { return GameManager.Instance.gameState; } }
 		static UIPanelGameplay Gameplay { get { return UIManagerMain.Instance.panelGameplay; } }
 		static string Screen { get { return CommandInterpreter.Show(); } }
 		static string Scene { get { return SceneManager.GetActiveScene().name; } }
-
-		static bool Shown(GameObject button)
-		{
-			var group = button.GetComponent<CanvasGroup>();
-			return button.activeInHierarchy && (!group || group.alpha > 0.5f);
-		}
-
-		/// <summary>Runs game time in steps (acting after each) until the condition holds; false if it never did.</summary>
-		bool Until(Func<bool> condition, float seconds, float step = 0.25f, Action act = null)
-		{
-			for (float t = 0; t < seconds && !condition(); t += step)
-			{
-				Run(FormattableString.Invariant($"wait {step}"));
-				act?.Invoke();
-			}
-			return condition();
-		}
 
 		/// <summary>Two accounts that are friends; the first has a game invite from the second to a room long gone.</summary>
 		static void MakeFriends()
@@ -85,7 +66,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The local human's part at this moment: review, pass, vote, declare, pass a call or discard.</summary>
-		void PlayLocal()
+		void ActForLocal()
 		{
 			var actions = UIManagerMain.Instance.panelInstructionsActions;
 			if (State == GameState.Charleston)
@@ -132,11 +113,11 @@ namespace Game.Tests
 			Assert.Single(buddy.PushNotes);
 
 			Run("call UIPanelInviteFriends.OnDoneInvitingBtnClick", "wait 1", "call UIPanelGameplay.OnStartGameButton");
-			Assert.True(Until(() => State == GameState.Playing, 300, 0.5f, PlayLocal));
+			Assert.True(Until(() => State == GameState.Playing, 300, 0.5f, ActForLocal));
 			Assert.Equal(new[] { "Birdie Bot 1", "Birdie Bot 2", "Birdie Bot 3", "hostess" },
 				PlayerManager.Instance.players.Select(p => p.playerName).OrderBy(n => n));
 			Assert.Equal(30, GlobalSettings.playerTurnTime);
-			Assert.True(Until(() => Local.rack.tiles.Count == 13 && DeckManager.Instance.discardedTiles.Count >= 8, 120, 0.5f, PlayLocal));
+			Assert.True(Until(() => Local.rack.tiles.Count == 13 && DeckManager.Instance.discardedTiles.Count >= 8, 120, 0.5f, ActForLocal));
 			Run("key I");
 			Assert.True(Until(() => Screen.Contains("panelEndGame/header: Mah Jongg!"), 10));
 			Assert.Contains(buddy.ReadOnlyData.Values, invite => invite.EndsWith("IsOpen|false"));
@@ -199,13 +180,13 @@ namespace Game.Tests
 			HostAndStart();
 			SkipCharleston();
 			// A discard the player could call stays open to them for the 40 s call window.
-			Assert.True(Until(() => Shown(Gameplay.passButton), 600, 0.5f, () => { if (Local.myTurn) PlayLocal(); }));
+			Assert.True(Until(() => Shown(Gameplay.passButton), 600, 0.5f, () => { if (Local.myTurn) ActForLocal(); }));
 			Run("wait 38");
 			Assert.True(Shown(Gameplay.passButton));
 			Assert.True(Until(() => !Shown(Gameplay.passButton), 3));
 
 			// Their turn is played for them once its 60 s are out.
-			Assert.True(Until(() => Local.myTurn && Local.rack.tiles.Count == 14, 120, 0.5f, () => { if (Shown(Gameplay.passButton)) PlayLocal(); }));
+			Assert.True(Until(() => Local.myTurn && Local.rack.tiles.Count == 14, 120, 0.5f, () => { if (Shown(Gameplay.passButton)) ActForLocal(); }));
 			Run("wait 58");
 			Assert.True(Local.myTurn && Local.rack.tiles.Count == 14);
 			Run("wait 3");
