@@ -746,7 +746,7 @@ public class Player : MonoBehaviour {
 
                                 }
                             } else {
-                                if (PlayerManager.Instance.currentPlayersTurn == this) {
+                                if (myTurn) {
                                     rack.SelectTileForDiscard(tile);
                                 }
                             }

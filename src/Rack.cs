@@ -181,6 +181,7 @@ public class Rack : MonoBehaviour
     public void AddReplacementForJokerTile(Tile _tile)
     {
         _tile.SetNewOwner(owner);
+        _tile.gameObject.layer = LayerManager.setTilesLayer;
         setTiles.Add(_tile);
         SortTiles(0.5f);
     }

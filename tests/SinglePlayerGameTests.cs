@@ -117,6 +117,11 @@ namespace Game.Tests
 			Run("call UIPanelGameplay.OnDiscardTile");
 			Assert.Same(white, Deck.discardedTiles.Last());
 			Assert.Equal(13, Local.rack.tiles.Count);
+			// The turn ended with the discard: a click picks no second tile.
+			Click(Local.rack.tiles[0]);
+			Run("wait 0.5");
+			Assert.Null(Local.rack.selectedTileForDiscard);
+			Assert.False(Shown(UI.panelGameplay.discardButton));
 
 			// The next bot pungs it; with three jokers the local player may call a kong on any discard.
 			Wait(() => bot.rack.setTiles.Count >= 3, 10, "the bot's pung");
@@ -222,6 +227,36 @@ namespace Game.Tests
 			if (Local.rack.tiles.Count(t => t.isJoker) > 1) Click(joker);
 			Run("call UIPanelDefineJoker.OnUndefineButton");
 			Assert.True(Is(joker, Suit.Joker, 0));
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void AJokerInTheLocalPlayersOwnExposedSetIsSwappedForTheTileItStandsFor()
+		{
+			// The two jokers pung a flower; a flower drawn later takes a joker's place in the set.
+			StartGame(true, () => Deal((Local, "J J R0 R1 R2 W0 W1 W2 W3 R0 R1 R2 W0")));
+			Wait(() =>
+			{
+				FeedBotsFlowers();
+				if (Shown(UI.panelGameplay.pungButton) && Is(Deck.discardedTiles.Last(), Suit.Flower, 0)) Run("call UIPanelGameplay.OnPungButton");
+				else PlayLocal(t => t.isJoker);
+				return Local.rack.setTiles.Count > 0;
+			}, 60, "a pung of flowers");
+			Wait(() =>
+			{
+				if (Local.myTurn && Shown(UI.panelGameplay.swapJokerButton)) return true;
+				Feed(p => p == Local, Suit.Flower, 0);
+				PlayLocal(t => t.isJoker || Is(t, Suit.Flower, 0));
+				return false;
+			}, 60, "the swap button");
+			Tile flower = Local.rack.tiles.First(t => Is(t, Suit.Flower, 0));
+			Tile joker = Local.rack.setTiles.First(t => t.isJoker);
+			Run("call UIPanelGameplay.OnSwapJokerButton", "call StealJokerButton(Clone)/UIButtonStealJoker.OnButton", "wait 1");
+			Assert.Contains(joker, Local.rack.tiles);
+			Assert.Contains(flower, Local.rack.setTiles);
+			// Like every tile of a set, the flower given for the joker is no rack tile to pick.
+			Click(flower);
+			Assert.NotSame(flower, Local.rack.selectedTileForDiscard);
 			Assert.Empty(Engine.Errors);
 		}
 
