@@ -1,6 +1,5 @@
 public enum MultiplayerGameType
 {
 	QuickMatch,
-	PlayWithFriends,
-	Invite
+	PlayWithFriends
 }

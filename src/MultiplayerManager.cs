@@ -1009,7 +1009,7 @@ public class MultiplayerManager : PunBehaviour
                     UIManagerMain.Instance.panelQuickMatchNav.Hide();
                     CameraManager.Instance.IntroCamera(() => MPGuestCamAnimComplete());
 				}
-                if (GlobalSettings.multiplayerGameType == MultiplayerGameType.Invite && GlobalSettings.gameIdFromInviteJoined != string.Empty)
+                if (!string.IsNullOrEmpty(GlobalSettings.gameIdFromInviteJoined))
                 {
                     PlayFabManager.Instance.DeleteGameInvite(GlobalSettings.gameIdFromInviteJoined, (success) =>
                     {

@@ -198,6 +198,7 @@ public class PlayFabManager : MonoBehaviour {
         localPointsWon = 0;
         localPointsLost = 0;
         localFeathers = 0;
+        GlobalSettings.inboxJSONString = null;
 
         if (_deleteLoginDetails) {
             UEncryptPrefs.DeleteKey("PlayFab-email");
@@ -460,7 +461,7 @@ public class PlayFabManager : MonoBehaviour {
         } else if (CanLoginWithSavedData()) {
             string _offlinePointsKey = localPlayFabId + ":OfflinePointsLost";
             int offlinePoints = UEncryptPrefs.GetInt(_offlinePointsKey, 0);
-            offlinePoints += _pointsToTake;
+            offlinePoints -= _pointsToTake;
             UEncryptPrefs.SetInt(_offlinePointsKey, offlinePoints);
             PlayerPrefs.Save();
         }

@@ -89,7 +89,6 @@ public class UIInviteElement : MonoBehaviour
         // This must be stored before joining the room, because the later join steps read it from
         // GlobalSettings.
         GlobalSettings.gameIdFromInviteJoined = gameInvite.playFabInviteId; //take the id and pass it along through join game steps
-        GlobalSettings.multiplayerGameType = MultiplayerGameType.Invite;
 
         UIManagerMain.Instance.panelMultiplayerNav.SetMenuComplete(); //tell the menu that we are joining a game
         MultiplayerManager.Instance.JoinSpecificRoom(gameInvite.gameRoomId); //join the game with the room code

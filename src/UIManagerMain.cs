@@ -244,7 +244,7 @@ public class UIManagerMain : MonoBehaviour
 			PlayFabManager.Instance.Logout(true);
 		}
 
-		SetUILoggedIn(_isConnected);
+		SetUILoggedIn(PlayFabManager.Instance.loggedIn);
 	}
 
 

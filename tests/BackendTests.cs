@@ -141,6 +141,11 @@ namespace Game.Tests
 			Run("net off", "wait 2");
 			Assert.Contains("usernameText: Guest Player", Screen);
 			Assert.False(PF.CanLoginWithSavedData());
+			// The network coming back logs nobody in: the login panel stays open with what was typed.
+			OpenLogin();
+			Run("type UIPanelLogin.emailInput ann@mail.example", "net on", "wait 2");
+			Assert.True(UI.panelLogin.open);
+			Assert.Contains("emailInput: ann@mail.example", Screen);
 		}
 
 		[Fact]
@@ -320,6 +325,13 @@ namespace Game.Tests
 			Assert.Equal((lost + lost2).ToString(), Account("ann").Data["PointsLost"]);
 			Restart();
 			Assert.Equal((points + lost2, 1), (PF.GetLocalPoints(), PF.localFeathers));
+
+			// A login saved but refused: the loss waits on the device for the account's next login.
+			Login("ann", "wrong");
+			Run("call UIPanelMainMenu.HideLoginPanel", "wait 2");
+			int lost3 = PlayGame(false);
+			Login("ann");
+			Assert.Equal(points + lost2 + lost3, PF.GetLocalPoints());
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -22,7 +23,7 @@ namespace Game.Tests
 		static string Screen { get { return CommandInterpreter.Show(); } }
 		static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-		/// <summary>Two accounts that are friends; the first has a game invite from the second to a room long gone.</summary>
+		/// <summary>Two accounts that are friends; the first has a game invite from the second to buddy's room, gone unless opened.</summary>
 		static void MakeFriends()
 		{
 			var accounts = new[] { "hostess", "buddy" }.Select(name =>
@@ -33,8 +34,16 @@ namespace Game.Tests
 			accounts[0].Friends[accounts[1].PlayFabId] = new List<string> { "InviteStatus:Accepted" };
 			accounts[1].Friends[accounts[0].PlayFabId] = new List<string> { "InviteStatus:Accepted" };
 			accounts[0].ReadOnlyData["invite_" + accounts[1].PlayFabId + "_7"] = "Host|" + accounts[1].PlayFabId
-				+ "^HostUserName|buddy^RoomId|gone^GameSpeed|Fast^TimeSent|" + DateTime.UtcNow + "^AvatarId|panda^InviteId|7^IsOpen|true";
+				+ "^HostUserName|buddy^RoomId|buddys-room^GameSpeed|Fast^TimeSent|" + DateTime.UtcNow + "^AvatarId|panda^InviteId|7^IsOpen|true";
 			PlayFabBackend.LoggedIn = null;
+		}
+
+		/// <summary>Buddy's room with buddy in it: another client's, so it is put straight into the stand-in's room list.</summary>
+		static void OpenBuddysRoom()
+		{
+			var room = (Room)Activator.CreateInstance(typeof(Room), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { "buddys-room", new RoomOptions { MaxPlayers = 4 } }, null);
+			((List<PhotonPlayer>)typeof(Room).GetField("players", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(room)).Add(new PhotonPlayer());
+			((List<Room>)typeof(PhotonNetwork).GetField("rooms", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Add(room);
 		}
 
 		/// <summary>From the start, logged in as the host, to the multiplayer panel of a game with friends.</summary>
@@ -154,6 +163,19 @@ namespace Game.Tests
 			Run("wait 1");
 			Assert.Contains("panelMainMenu/usernameText: hostess", Screen);
 			Assert.False(PhotonNetwork.connected);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void AGuestJoiningFromAnInviteWaitsForTheHostInAGameWithFriendsAndTheInviteIsDeleted()
+		{
+			StartWithFriends();
+			OpenBuddysRoom();
+			Run("call UIInviteElement.OnJoinGameButton", "wait 3");
+			Assert.False(PhotonNetwork.isMasterClient);
+			Assert.Contains("guestsMessageText: Waiting for host to start the game", Screen);
+			Assert.True(Shown(Gameplay.inviteFriendsButton));
+			Assert.Empty(PlayFabBackend.Accounts.Single(a => a.Username == "hostess").ReadOnlyData);
 			Assert.Empty(Engine.Errors);
 		}
 
