@@ -242,6 +242,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheHostLosingTheNetworkGoesBackToTheMenuAndOfflineNoGameConnects()
+		{
+			HostAndStart(true);
+			SkipCharleston();
+			Run("net off", "wait 0.5");
+			Assert.Contains("Connection failed. Returning to the main menu.", Screen);
+			Assert.True(Until(() => Scene == "MainMenuScene", 5));
+			Assert.False(PhotonNetwork.connected);
+			Assert.Null(PhotonNetwork.room);
+
+			Run("wait 3", "call UIPanelMainMenu.InitQuickMatchGame", "wait 2");
+			Assert.Contains("Could not connect to multiplayer. Returning to the main menu.", Screen);
+			Assert.True(Until(() => Scene == "MainMenuScene", 5));
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
 		public void AfterTheConnectionIsLostTheReconnectIsTriedAndItsFailureTakesThePlayerToTheMenu()
 		{
 			HostAndStart(true);

@@ -1,5 +1,6 @@
-// Stand-in for DisconnectCause (Photon PUN classic): only a callback parameter type; the stand-in
-// never loses its connection, so no cause is ever given.
+// Stand-in for DisconnectCause (Photon PUN classic): why connecting failed or a connection was lost.
 public enum DisconnectCause
 {
+	ExceptionOnConnect,
+	DisconnectByClientTimeout
 }

@@ -1,10 +1,12 @@
 // Stand-in for PhotonNetwork (Photon PUN classic): one client in this process; rooms live in the
 // process and the server's answers arrive on the next frame as callbacks to every active MonoBehaviour.
+// It follows the device's network connectivity: offline, connecting fails and a connection is lost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
+using VoxelBusters.NativePlugins;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public static class PhotonNetwork
@@ -35,10 +37,32 @@ public static class PhotonNetwork
 		Later(() =>
 		{
 			busy = false;
+			if (!NPBinding.NetworkConnectivity.IsConnected)
+			{
+				Engine.SendToAll("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+				return;
+			}
 			connected = true;
+			NetworkConnectivity.NetworkConnectivityChangedEvent -= NetworkChanged;
+			NetworkConnectivity.NetworkConnectivityChangedEvent += NetworkChanged;
 			Engine.SendToAll(autoJoinLobby ? "OnJoinedLobby" : "OnConnectedToMaster");
 		});
 		return true;
+	}
+
+	/// <summary>The network lost while connected drops the connection; the room is left after
+	/// OnConnectionFail, so its handlers still know whether this client was the master.</summary>
+	static void NetworkChanged(bool isConnected)
+	{
+		if (isConnected || !connected) return;
+		session++;
+		busy = connected = false;
+		Engine.RunNextFrame(() =>
+		{
+			Engine.SendToAll("OnConnectionFail", DisconnectCause.DisconnectByClientTimeout);
+			Leave();
+			Engine.SendToAll("OnDisconnectedFromPhoton");
+		});
 	}
 
 	public static void Disconnect()

@@ -1,5 +1,6 @@
 // Stand-in for PlayFab.PlayFabClientAPI (PlayFab client SDK): each call is answered by the stand-in
-// backend (PlayFab.StandIn.PlayFabBackend) and its callback, success or error, runs on the next frame.
+// backend (PlayFab.StandIn.PlayFabBackend) and its callback, success or error, runs on the next frame;
+// while the device is offline every call fails with a connection error.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -145,6 +146,8 @@ namespace PlayFab
 			PlayFabError error = null;
 			try
 			{
+				if (!NPBinding.NetworkConnectivity.IsConnected)
+					throw new PlayFabRefusal(PlayFabErrorCode.ConnectionError, "Could not connect to the server");
 				if (needsLogin && PlayFabBackend.LoggedIn == null)
 					throw new PlayFabRefusal(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
 				result = work();

@@ -5,6 +5,7 @@ namespace PlayFab
 	public enum PlayFabErrorCode
 	{
 		Unknown,
+		ConnectionError,
 		InvalidParams,
 		AccountNotFound,
 		InvalidEmailOrPassword,
