@@ -3,6 +3,5 @@ public enum FriendMenuType
 	FriendsList,
 	FriendInvites,
 	FindNewFriends,
-	InviteFriendsToGame,
-	YourFriends
+	InviteFriendsToGame
 }

@@ -277,7 +277,9 @@ public class Player : MonoBehaviour {
 		Debug.Log ("NPC turn wait completed");
 
         Tile tileToDiscard = NPCHandManager.Instance.GetTileToDiscard(rack.tiles.ToArray(), npcTargetHand);
-        if (rack.selectedTileForDiscard != tileToDiscard) rack.SelectTileForDiscard(tileToDiscard);
+        if (rack.selectedTileForDiscard != tileToDiscard) {
+            rack.SelectTileForDiscard(tileToDiscard);
+        }
 
         yield return new WaitForSeconds(GlobalSettings.npcTurnTime);
         rack.DiscardTile(null, true);

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Shares the app through the device's share sheet; here the share link opens as a URL.
+/// Shares the app by opening the game's site.
 /// </summary>
 public class ShareManager : MonoBehaviour
 {
 	public static ShareManager Instance;
 
-	public string shareUrl = "https://mahjong.example/share";
+	public string shareUrl = "http://www.gamesite.example";
 
 	void Awake()
 	{

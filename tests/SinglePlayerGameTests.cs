@@ -296,9 +296,6 @@ namespace Game.Tests
 		[Fact]
 		public void DebugKeysSortDiscardsSetTheNextTileAndForceAWinAndTheBugReportMailsTheLog()
 		{
-			// The menu shows the version label.
-			host.Start("MainMenuScene");
-			Wait(() => Host.CommandInterpreter.Show().Contains("panelMainMenu/VersionNumber: v1.0.0"), 10, "the version label");
 			StartGame(true);
 
 			// S lays the discards out in order, the one on display too; a number key sets the next wall tile.

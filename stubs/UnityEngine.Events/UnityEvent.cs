@@ -1,15 +1,11 @@
-// Stand-in for UnityEngine.Events.UnityEvent (engine): a list of listeners called by Invoke.
+// Stand-in for UnityEngine.Events.UnityEvent (engine): the game adds no listener, so Invoke calls nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
 	[Serializable]
 	public class UnityEvent
 	{
-		readonly List<Action> listeners = new List<Action>();
-
-		public void AddListener(Action call) { listeners.Add(call); }
-		public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
+		public void Invoke() { }
 	}
 }

@@ -1,10 +1,7 @@
-// Stand-in for UnityEngine.UI.Button (engine UI): a click runs the listeners of onClick.
-using UnityEngine.Events;
-
+// Stand-in for UnityEngine.UI.Button (engine UI): a selectable the game enables and disables.
 namespace UnityEngine.UI
 {
 	public class Button : Selectable
 	{
-		public UnityEvent onClick = new UnityEvent();
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component (engine).
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -17,7 +15,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 	}

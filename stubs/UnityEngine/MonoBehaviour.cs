@@ -26,8 +26,6 @@ namespace UnityEngine
 		/// <summary>Stops only coroutines started by name, which this code never does.</summary>
 		public void StopCoroutine(string methodName) { }
 
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 }

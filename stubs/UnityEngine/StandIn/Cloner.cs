@@ -42,8 +42,8 @@ namespace UnityEngine.StandIn
 			map[original] = copy;
 			copy.layer = original.layer;
 			copy.tag = original.tag;
-			if (original.transform is RectTransform rt)
-				((RectTransform)copy.AddComponent(typeof(RectTransform))).sizeDelta = rt.sizeDelta;
+			if (original.transform is RectTransform)
+				copy.AddComponent(typeof(RectTransform));
 			var t = copy.transform;
 			t.localPosition = original.transform.localPosition;
 			t.localRotation = original.transform.localRotation;

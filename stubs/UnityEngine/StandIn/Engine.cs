@@ -332,7 +332,6 @@ namespace UnityEngine.StandIn
 			coroutines.RemoveAll(c => c.owner == (object)owner);
 		}
 
-		internal static void StopCoroutine(Coroutine co) { coroutines.Remove(co); }
 		#endregion
 	}
 }
