@@ -154,7 +154,8 @@ public class CharlestonManager : MonoBehaviour
 					UIManagerMain.Instance.panelInstructionsActions.Show(0.4f, 0f, DG.Tweening.Ease.OutBack);
 					StartChoosingCourtesyPassTiles();
 					passingDirection = PassingDirection.Across;
-					ForceActionAfterTimer(ForceCharlestonTileDecisions, GlobalSettings.charlestonTime);
+					// A skipped courtesy pass starts no timer, so nothing forces tiles during play.
+					if(CheckIfAnyTilesAreBeingPassed()) ForceActionAfterTimer(ForceCharlestonTileDecisions, GlobalSettings.charlestonTime);
 					break;
 				case CharlestonState.Complete:
 					UIManagerMain.Instance.panelInstructionsActions.Hide(0.35f, 0f, DG.Tweening.Ease.InBack);

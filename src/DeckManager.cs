@@ -108,7 +108,7 @@ public class DeckManager : MonoBehaviour
             PhotonView photonView = PhotonView.Get(MultiplayerManager.Instance);
             photonView.RPC("PUNSetShuffledTiles", PhotonTargets.All, shuffledTiles.ToArray());
         }
-        else
+        else if (!shouldSumbitToMultiplayer)
         {
             UIManagerMain.Instance.panelGameplay.AnimOutSetupUI();
             SetShuffledTiles(shuffledTiles.ToArray());

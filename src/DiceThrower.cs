@@ -81,8 +81,8 @@ public class DiceThrower : MonoBehaviour
 		// Only one machine rolls for computer players, so every client receives a single shared
 		// result.
 		if (GlobalSettings.isSingleplayer || PhotonNetwork.isMasterClient) {
-			// The integer Range excludes its upper bound, so this yields 1 to 11 and never 12.
-			int diceResult = UnityEngine.Random.Range(1, diceSideCount);
+			// The integer Range excludes its upper bound, so this yields 1 to 12.
+			int diceResult = UnityEngine.Random.Range(1, diceSideCount + 1);
 
 			PlayerManager.Instance.ReceivedRollResult (_playerThrowingDice, diceResult);
 		}

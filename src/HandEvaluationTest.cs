@@ -88,7 +88,7 @@ public class HandEvaluationTest : MonoBehaviour
 			increasedSpace.x += (float)x;
 
 			// After each full row, steps back to the row start and down one tile height.
-			if (i > 0 && i % tilesPerRow == 0) {
+			if ((i + 1) % tilesPerRow == 0) {
 				increasedSpace.x -= (float)x * tilesPerRow;
 				increasedSpace.y -= (float)y;
 			}

@@ -334,19 +334,19 @@ public class MultiplayerManager : PunBehaviour
 		if (UIManagerMain.Instance.CanUseGameShortcutKeys())
         {
 			if (Input.GetKeyDown(KeyCode.T)) {
-				PlayerManager.Instance.players[0].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count-1)];
+				PlayerManager.Instance.players[0].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count)];
 				PlayerManager.Instance.localPlayer.CallMahJongg(PlayerManager.Instance.players[0], true);
 			}
 			if (Input.GetKeyDown(KeyCode.Y)) {
-				PlayerManager.Instance.players[1].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count-1)];
+				PlayerManager.Instance.players[1].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count)];
 				PlayerManager.Instance.localPlayer.CallMahJongg(PlayerManager.Instance.players[1], true);
 			}
 			if (Input.GetKeyDown(KeyCode.U)) {
-				PlayerManager.Instance.players[2].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count-1)];
+				PlayerManager.Instance.players[2].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count)];
 				PlayerManager.Instance.localPlayer.CallMahJongg(PlayerManager.Instance.players[2], true);
 			}
 			if (Input.GetKeyDown(KeyCode.I)) {
-				PlayerManager.Instance.players[3].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count-1)];
+				PlayerManager.Instance.players[3].winningHand = HandManager.Instance.hands[Random.Range(0, HandManager.Instance.hands.Count)];
 				PlayerManager.Instance.localPlayer.CallMahJongg(PlayerManager.Instance.players[3], true);
 			}
 			if (Input.GetKeyDown(KeyCode.D) && !GlobalSettings.isSingleplayer) {
@@ -413,7 +413,7 @@ public class MultiplayerManager : PunBehaviour
 			nGameStateChangeResponses.Add(_gameState, 1);
 			if (PhotonNetwork.isMasterClient) {
 				StopCoroutine("WaitForAllStateChangeVotes");
-				StartCoroutine(WaitForAllStateChangeVotes(_gameState));
+				StartCoroutine("WaitForAllStateChangeVotes", _gameState);
 			}
 		}
 	}

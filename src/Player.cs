@@ -219,7 +219,7 @@ public class Player : MonoBehaviour {
                     StartCoroutine(NPCTurn());
                 }
             }
-            else if(disconnectedFromMultiplayer)
+            else if(disconnectedFromMultiplayer && PhotonNetwork.isMasterClient)
             {
                 StartCoroutine(DisconnectedPlayerTurn());
             }

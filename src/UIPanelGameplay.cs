@@ -333,7 +333,7 @@ public class UIPanelGameplay : UIPanel {
 		Tile[] _jokers = PlayerManager.Instance.localPlayer.rack.tiles.Where(tile => tile.isJoker == true).ToArray();
 
 		// Go straight in if only 1 joker.
-		if( _jokers != null ){
+		if( _jokers.Length > 0 ){
 			// With more than one joker the panel opens without a tile, so the player picks one
 			// there. With a single joker, that joker is passed in directly.
 			if( _jokers.Length > 1 ){
@@ -672,7 +672,7 @@ public class UIPanelGameplay : UIPanel {
 	}
 
 	public void Win(){
-		PlayerManager.Instance.localPlayer.winningHand = HandManager.Instance.hands[Random.Range( 0, HandManager.Instance.hands.Count -1 )];
+		PlayerManager.Instance.localPlayer.winningHand = HandManager.Instance.hands[Random.Range( 0, HandManager.Instance.hands.Count )];
 
 		PlayerManager.Instance.localPlayer.CallMahJongg( PlayerManager.Instance.localPlayer );
 	}

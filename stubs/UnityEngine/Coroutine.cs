@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal bool endOfFrame;
 		internal float resumeAt;
 		internal int resumeFrame;

@@ -2,6 +2,7 @@
 // stand-in; coroutines run on its frames.
 using System;
 using System.Collections;
+using System.Reflection;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -23,8 +24,16 @@ namespace UnityEngine
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		/// <summary>Stops only coroutines started by name, which this code never does.</summary>
-		public void StopCoroutine(string methodName) { }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Coroutine co = StartCoroutine((IEnumerator)method.Invoke(this, new[] { value }));
+			if (co != null) co.methodName = methodName;
+			return co;
+		}
+
+		/// <summary>Stops only coroutines started by name.</summary>
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

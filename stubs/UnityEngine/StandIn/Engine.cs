@@ -327,9 +327,9 @@ namespace UnityEngine.StandIn
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
+		internal static void StopCoroutines(MonoBehaviour owner, string methodName = null)
 		{
-			coroutines.RemoveAll(c => c.owner == (object)owner);
+			coroutines.RemoveAll(c => c.owner == (object)owner && (methodName == null || c.methodName == methodName));
 		}
 
 		#endregion
