@@ -153,6 +153,8 @@ public class PlayFabManager : MonoBehaviour {
             SaveOfflineDataToNewPlayFabAccount();
             PushNotificationManager.Instance.RegisterPushNotifications();
         }, error => { //OnError
+            UEncryptPrefs.DeleteKey("PlayFab-email");
+            UEncryptPrefs.DeleteKey("PlayFab-password");
             UIManagerMain.Instance.SetUILoggedIn(false, error.Error, error.ErrorMessage);
         });
     }

@@ -20,7 +20,9 @@ public static class UEncryptPrefs
 
 	public static int GetInt(string key)
 	{
-		return int.Parse(GetString(key));
+		int value;
+		int.TryParse(GetString(key), out value);
+		return value;
 	}
 
     public static int GetInt(string key, int defaultValue)
@@ -30,7 +32,9 @@ public static class UEncryptPrefs
 
 	public static float GetFloat(string key)
     {
-        return float.Parse(GetString(key));
+        float value;
+        float.TryParse(GetString(key), out value);
+        return value;
 	}
 
 	public static float GetFloat(string key, float defaultValue)

@@ -131,7 +131,8 @@ public class UIFriendElement : MonoBehaviour
 		if (_active)
 		{
 			// Adds -360° per second in an endless loop. It is only stopped by the delayed DOKill
-			// when hiding.
+			// when hiding; a spin or stop still pending is killed first.
+			loadingSpinnerImg.transform.DOKill();
 			loadingSpinnerImg.transform.DOLocalRotate(new Vector3(0, 0, -360), 1, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
 			loadingSpinnerHolder.GetOrAddComponent<UIObject>().Show(0.35f, 0, Ease.OutQuad, false);
 		}
@@ -145,7 +146,7 @@ public class UIFriendElement : MonoBehaviour
 			{
 				loadingSpinnerImg.transform.DOKill();
 				loadingSpinnerHolder.transform.DOKill();
-			});
+			}).SetTarget(loadingSpinnerImg.transform);
 		}
 	}
 

@@ -105,7 +105,8 @@ public class UIInviteElement : MonoBehaviour
         if (_active)
         {
             // This adds -360 degrees each second on the local axis with endless loops and linear
-            // ease, so it spins steadily until killed.
+            // ease, so it spins steadily until killed. A spin or stop still pending is killed first.
+            loadingSpinner.transform.DOKill();
             loadingSpinner.transform.DOLocalRotate(new Vector3(0,0,-360),1,RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
             ComponentUtils.GetOrAddComponent<UIObject>(loadingSpinnerHolder).Show(0.25f, 0f, Ease.OutQuad);
         } 
@@ -115,7 +116,7 @@ public class UIInviteElement : MonoBehaviour
 
             // Stops the spin only after the 0.35s hide fade has finished, so the spinner keeps
             // turning while it fades out.
-            DOVirtual.DelayedCall(0.35f, () => { loadingSpinner.transform.DOKill(); } );
+            DOVirtual.DelayedCall(0.35f, () => { loadingSpinner.transform.DOKill(); } ).SetTarget(loadingSpinner.transform);
         }
     }
 }

@@ -146,9 +146,9 @@ public class UIPanelFriends : UIPanel
     public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack, bool _deactivateOnComplete = true)
     {
         ComponentUtils.GetOrAddComponent<UIMenuNavButton>(closeButton).Hide(_time, _delay, _ease);
-        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(friendsListButton).Show(_time, _delay, _ease);
-        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(findNewFriendsButton).Show(_time, _delay, _ease);
-        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(friendsInvitesButton).Show(_time, _delay, _ease);
+        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(friendsListButton).Hide(_time, _delay, _ease);
+        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(findNewFriendsButton).Hide(_time, _delay, _ease);
+        ComponentUtils.GetOrAddComponent<UIMenuNavButton>(friendsInvitesButton).Hide(_time, _delay, _ease);
         ComponentUtils.GetOrAddComponent<UIObject>(blossomsLeft).Hide(_time, _delay, _ease, true);
         ComponentUtils.GetOrAddComponent<UIObject>(blossomsRight).Hide(_time, _delay, _ease, true);
         base.Hide(_time, _delay, _ease, true);
@@ -363,6 +363,11 @@ public class UIPanelFriends : UIPanel
     public void ReceivedFriendsForFriendsList(bool _success, List<FriendInfo> _friendData, FriendMenuType _menuType)
     {
         SetLoadingIndicator(false);
+        // A reply for a tab the user has already left is dropped before anything is cleared.
+        if (_menuType != currentMenuType)
+        {
+            return;
+        }
         // Elements are cleared even when the data is null, so a failed refresh leaves the list
         // empty.
         ClearResults();

@@ -236,7 +236,7 @@ public class UIPanelInbox : UIPanel
 
         for (i = 0 ; i < _listCount ; i++)
         {
-            if (i > index)
+            if (m_InboxMessageData.MessageList[i].PositionInList > index)
             {
                 m_InboxMessageData.MessageList[i].PositionInList--;
             }

@@ -119,8 +119,6 @@ public class UIPanelInviteFriends : UIPanel
             // We're only interested in displaying Friends that have been invited to game, and have accepted/joined
             string inviteStatusTag = friend.Tags.FirstOrDefault(tag => tag.Contains("InviteStatus"));
 
-            // Rows past the number of accepted friends are never reset here, so rows from a longer
-            // earlier list can remain as they were.
             if (inviteStatusTag == "InviteStatus:Accepted")
             {
                 // Make sure we have enough friend elements for this friend
@@ -140,6 +138,13 @@ public class UIPanelInviteFriends : UIPanel
 
                 elementIndex++;
             }
+        }
+
+        // Rows past the number of accepted friends are hidden, so no row from a longer earlier
+        // list remains.
+        for (int i = elementIndex; i < friendElements.Count; i++)
+        {
+            friendElements[i].gameObject.SetActive(false);
         }
 
         // With no accepted friends, the "nothing pending" notice is shown.

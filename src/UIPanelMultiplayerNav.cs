@@ -51,9 +51,9 @@ public class UIPanelMultiplayerNav : UIPanel {
     m_IsFastGame = false;
     GlobalSettings.newGameSettingsCompleted = false;
 
-    PopulateMenuWithInvites();
-
     ComponentUtils.GetOrAddComponent<UIObject>(loadingSpinnerHolder).HideImmediate();
+
+    PopulateMenuWithInvites();
   }
 
   public void Hide(float _time = .35f, float _delay = 0f, DG.Tweening.Ease _ease = DG.Tweening.Ease.InBack) {

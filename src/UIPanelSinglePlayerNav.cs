@@ -75,14 +75,13 @@ public class UIPanelSinglePlayerNav : UIPanel
 		UIManagerMain.Instance.panelFromLeft.Hide(0.35f, 0f, Ease.InBack);
 		this.Hide(0.35f, 0f, Ease.InBack);
 
-		// Runs after the menus begin hiding; it resets gameSpeed to slow, replacing the speed
-		// chosen above.
+		// Runs after the menus begin hiding; it sets gameSpeed from the same toggle again.
 		CreateSinglePlayerGame();
 	}
 
 	public void CreateSinglePlayerGame()
 	{
-		GlobalSettings.gameSpeed = GameSpeed.Slow;
+		GlobalSettings.gameSpeed = m_IsFastGame ? GameSpeed.Fast : GameSpeed.Slow;
 		GlobalSettings.newGameSettingsCompleted = true;
 
 		//play audio
