@@ -216,13 +216,12 @@ public class UIButtonSuper : MonoBehaviour
 				m_CG.DOFade(0, _time).SetEase(_ease).SetDelay(_delay);
 			}
 
-			// This delayed call is not killed by a later Show, so a Hide followed quickly by a
-			// Show can still deactivate the object, unless deactivateOnComplete has been reset by
-			// a newer Hide.
+			// This delayed call is tied to the RectTransform, so a later Show or Hide, which kills
+			// its tweens, cancels it.
 			DOVirtual.DelayedCall(_time + _delay, () => 
 			{
 				OnAnimOutComplete();
-			});
+			}).SetTarget(m_RT);
 		}
 	}
 
@@ -295,12 +294,12 @@ public class UIButtonSuper : MonoBehaviour
 			switch(m_CurrentToggleState)
             {
 				case UIToggleNavButton.ToggleState.On:
-					// Moving to Off uses the slider's y position and moving to On uses x, the
-					// reverse of the setup in InitToggle.
-					ForceToggleState(UIToggleNavButton.ToggleState.Off, m_ToggleSliderPositions.y, _offColor, _time);
+					// Moving to Off uses the slider's x position and moving to On uses y, as in
+					// InitToggle.
+					ForceToggleState(UIToggleNavButton.ToggleState.Off, m_ToggleSliderPositions.x, _offColor, _time);
 					break;
 				case UIToggleNavButton.ToggleState.Off:
-					ForceToggleState(UIToggleNavButton.ToggleState.On, m_ToggleSliderPositions.x, _onColor, _time);
+					ForceToggleState(UIToggleNavButton.ToggleState.On, m_ToggleSliderPositions.y, _onColor, _time);
 					break;
             }
 

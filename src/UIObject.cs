@@ -102,6 +102,9 @@ public class UIObject : MonoBehaviour
             m_RT.DOKill(false);
             m_CG.DOKill(false);
 
+            // Cleared at once, so a Show during the fade-out or after a hide that keeps the
+            // object active is not blocked.
+            open = false;
             deactivateOnComplete = _deactivateOnComplete;
 
             // Only the position tween carries OnComplete; the scale and fade tweens must use the
@@ -118,8 +121,7 @@ public class UIObject : MonoBehaviour
         m_RT.DOKill(false);
         m_CG.DOKill(false);
 
-        // If _deactivateOnComplete is false, the object stays active at its hidden values and open
-        // remains false.
+        // If _deactivateOnComplete is false, the object stays active at its hidden values.
         if(!deactivateOnComplete){return;}
 
         HideImmediate();
@@ -145,6 +147,6 @@ public class UIObject : MonoBehaviour
     {
         DG.Tweening.DOTween.Kill(gameObject.name + "PulseScale");
 
-        m_RT.localScale = initScale;
+        m_RT.localScale = new Vector3(scaleVisible.x, scaleVisible.y, 1);
     }
 }

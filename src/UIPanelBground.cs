@@ -52,10 +52,12 @@ public class UIPanelBground : UIPanel
         ComponentUtils.GetOrAddComponent<UIObject>(blossomsTL).Show(_time, _delay + .2f, _ease, false);
         ComponentUtils.GetOrAddComponent<UIObject>(blossomsBR).Show(_time, _delay + .2f, _ease, false);
 
-        // Kills any running tweens on the blur transforms before new infinite loops are started,
-        // so repeated calls do not stack loops.
+        // Kills any running tweens on the blurs before new infinite loops are started, so
+        // repeated calls do not stack loops.
         blur1.transform.DOKill();
         blur2.transform.DOKill();
+        ComponentUtils.GetOrAddComponent<CanvasGroup>(blur1).DOKill();
+        ComponentUtils.GetOrAddComponent<CanvasGroup>(blur2).DOKill();
 
         // Each loop gets its own random 3 to 6 second period, so the two blurs drift out of step
         // with each other.
@@ -80,6 +82,8 @@ public class UIPanelBground : UIPanel
 
         blur1.transform.DOKill();
         blur2.transform.DOKill();
+        ComponentUtils.GetOrAddComponent<CanvasGroup>(blur1).DOKill();
+        ComponentUtils.GetOrAddComponent<CanvasGroup>(blur2).DOKill();
 
         // Fading out the blurs replaces the endless yoyo loops started by AnimInBranches.
         ComponentUtils.GetOrAddComponent<CanvasGroup>(blur1).DOFade(0, _time).SetDelay(_delay).SetEase(Ease.OutQuad);

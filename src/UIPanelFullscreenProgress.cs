@@ -44,6 +44,7 @@ public class UIPanelFullscreenProgress : UIPanel
     public override void Hide(float _time = 0.35f, float _delay = 0f, Ease _ease = Ease.InBack, bool _deactivateOnComplete = true)
     {
         base.Hide(_time, _delay, _ease, true);
+        SetLoadingIndicator(false);
     }
 
     /// <summary>
@@ -60,8 +61,9 @@ public class UIPanelFullscreenProgress : UIPanel
     {
         if (_active)
         {
-            // The spin loops forever; nothing here calls SetLoadingIndicator(false), so the tween
-            // keeps running until it is killed.
+            // The spin loops forever until Hide calls SetLoadingIndicator(false). A spin or stop
+            // still pending is killed first, so spins never stack.
+            loadingSpinnerImg.transform.DOKill();
             loadingSpinnerImg.transform.DOLocalRotate(new Vector3(0, 0, -360), 1f, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
             ComponentUtils.GetOrAddComponent<UIObject>(loadingSpinnerHolder).Show(0.25f, 0f, Ease.OutQuad, false);
         }
@@ -73,7 +75,7 @@ public class UIPanelFullscreenProgress : UIPanel
             DOVirtual.DelayedCall(0.35f, () =>
             {
                 loadingSpinnerImg.transform.DOKill();
-            }, true);
+            }, true).SetTarget(loadingSpinnerImg.transform);
         }
     }
 }

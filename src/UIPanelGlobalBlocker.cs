@@ -66,7 +66,8 @@ public class UIPanelGlobalBlocker : UIPanel
         if (_active)
         {
             // Adds -360 degrees each second and loops forever; the tween only stops through the
-            // DOKill in the inactive branch.
+            // DOKill in the inactive branch. A spin or stop still pending is killed first.
+            loadingSpinner.transform.DOKill();
             loadingSpinner.transform.DOLocalRotate(new Vector3(0, 0, -360), 1, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
             ComponentUtils.GetOrAddComponent<UIObject>(loadingSpinnerHolder).Show(0.25f, 0.0f, Ease.OutQuad, false);
         }
@@ -77,7 +78,7 @@ public class UIPanelGlobalBlocker : UIPanel
             // while it fades.
             DOVirtual.DelayedCall ((0.25f + 0.1f), () => {
                 loadingSpinner.transform.DOKill();
-            });
+            }).SetTarget(loadingSpinner.transform);
         }
     }
 }

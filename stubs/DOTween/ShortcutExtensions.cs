@@ -95,7 +95,7 @@ namespace DG.Tweening
 			}, endValue, duration);
 		}
 
-		/// <summary>Kills the tweens of this target (not DelayedCalls); OnComplete runs only with complete.</summary>
+		/// <summary>Kills the tweens of this target (a DelayedCall only when SetTarget gave it one); OnComplete runs only with complete.</summary>
 		public static void DOKill(this Component target, bool complete = false)
 		{
 			DOTween.KillWhere(t => t.target == (object)target, complete);

@@ -8,6 +8,7 @@ namespace DG.Tweening
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
 		public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
+		public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
 	}
