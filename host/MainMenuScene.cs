@@ -57,7 +57,8 @@ namespace Host
 				Text<TextMeshProUGUI>("VersionNumber", menu.transform, "").gameObject.AddComponent<VersionNumberElement>();
 			});
 			root.panelLogin = Make<UIPanelLogin>("panelLogin", canvas);
-			root.panelSinglePlayerNav = Make<UIPanelSinglePlayerNav>("panelSinglePlayerNav", canvas);
+			root.panelSinglePlayerNav = Make<UIPanelSinglePlayerNav>("panelSinglePlayerNav", canvas, true,
+				nav => nav.speedtoggleButton = Toggle("speedtoggleButton", nav.transform).AddComponent<UIToggleNavButton>().gameObject);
 			root.panelMultiplayerNav = Make<UIPanelMultiplayerNav>("panelMultiplayerNav", canvas, true,
 				nav => nav.inviteElementPrefab = Prefab("InviteElement", go => Wire(go.AddComponent<UIInviteElement>())));
 			root.panelQuickMatchNav = Make<UIPanelQuickMatchNav>("panelQuickMatchNav", canvas);
@@ -132,15 +133,19 @@ namespace Host
 				settings.musicVolume = 1;
 				settings.sfxVolume = 1;
 				foreach (var toggle in new[] { "musicToggleButton", "sfxToggleButton", "notificationsToggleButton" })
-				{
-					var button = UI(toggle, settings.transform);
-					UI("ToggleSlider", UI("Button-Toggle", button.transform).transform);
-					typeof(UIPanelSettings).GetField(toggle).SetValue(settings, button);
-				}
+					typeof(UIPanelSettings).GetField(toggle).SetValue(settings, Toggle(toggle, settings.transform));
 			});
 			root.panelInbox = Make<UIPanelInbox>("panelInbox", canvas);
 			root.panelGlobalBlocker = Make<UIPanelGlobalBlocker>("panelGlobalBlocker", canvas);
 			Wire(root);
+		}
+
+		/// <summary>A toggle button with the ground and slider its toggle animation moves.</summary>
+		static GameObject Toggle(string name, Transform parent)
+		{
+			var button = UI(name, parent);
+			UI("ToggleSlider", UI("Button-Toggle", button.transform).transform);
+			return button;
 		}
 
 		static GameObject FriendElementPrefab()

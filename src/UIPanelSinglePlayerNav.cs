@@ -110,11 +110,11 @@ public class UIPanelSinglePlayerNav : UIPanel
 	//----------------------------------------------------------------------
 	private void OnUpdateToggleBtnStateEvent(UIToggleNavButton _btnTarget, UIToggleNavButton.ToggleState _toggleState)
 	{
-		// Only the speed toggle is handled; On means slow and Off means fast, read from the
-		// button's own state.
+		// Only the speed toggle is handled; On means slow and Off means fast, read from the state
+		// the toggle switched to, whichever listener hears it first.
 		if (_btnTarget == ComponentUtils.GetOrAddComponent<UIToggleNavButton>(speedtoggleButton))
 		{
-			switch(_btnTarget.m_ToggleState)
+			switch(_toggleState)
 			{
 			case UIToggleNavButton.ToggleState.On:
 				m_IsFastGame = false;

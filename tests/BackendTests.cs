@@ -116,6 +116,8 @@ namespace Game.Tests
 			Run("call UIPanelLogin.OnCreateAccountButton");
 			SubmitNewAccount("ann", "ann2@mail.example", "secret1", "secret1");
 			Assert.Contains("createAccountInstructions: Username not available", Screen);
+			// The refused account's email and password are not kept to log in with later.
+			Assert.False(PF.CanLoginWithSavedData());
 			SubmitNewAccount("bob", "bob@mail.example", "secret1", "secret1");
 			Assert.Contains("usernameText: bob", Screen);
 			Assert.Equal("panda", Account("bob").DisplayName);
@@ -227,6 +229,18 @@ namespace Game.Tests
 			Assert.Contains("headerFriendsList: Friends List (1)", Screen);
 			Assert.True(Row("ann").removeFriendButton.gameObject.activeSelf);
 			Assert.Equal("InviteStatus:Accepted", Account("ann").Friends[Account("bob").PlayFabId][0]);
+
+			// A search made on leaving the list, and back on the search tab before the list's
+			// answer comes (the backend here answers within a frame), keeps its result.
+			var friends = UI.panelFriends;
+			friends.OnNewFriendsButton();
+			friends.findFriendsInput.text = "ann";
+			friends.OnSearchForFriendsButton();
+			friends.OnFriendsListButton();
+			friends.OnNewFriendsButton();
+			Run("wait 1");
+			Assert.Equal(FriendMenuType.FindNewFriends, Row("ann")?.menuType);
+			Run("call UIPanelFriends.OnFriendsListButton", "wait 1");
 			Run("call UIFriendElement.OnRemoveFriendButton", "wait 1");
 			Assert.Contains("feedbackMessage: This friend has been deleted.", Screen);
 			Assert.Null(Row("ann"));

@@ -18,6 +18,9 @@ namespace Game.Tests
 
 			Assert.Equal("ann@mail.example", UEncryptPrefs.GetString("PlayFab-email"));
 			Assert.Equal(10250, UEncryptPrefs.GetInt("Points"));
+			// A number never stored reads as 0, as the engine's own preferences give it.
+			Assert.Equal(0, UEncryptPrefs.GetInt("Feathers"));
+			Assert.Equal(0f, UEncryptPrefs.GetFloat("Damage"));
 			Assert.False(PlayerPrefs.HasKey("PlayFab-email"));
 			string file = File.ReadAllText(Path.Combine(dataFolder, "prefs.json"));
 			Assert.DoesNotContain("ann@mail.example", file);

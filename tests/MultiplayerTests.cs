@@ -120,6 +120,11 @@ namespace Game.Tests
 			var buddy = PlayFabBackend.Accounts.Single(a => a.Username == "buddy");
 			Assert.Contains(buddy.ReadOnlyData.Values, invite => invite.Contains("HostUserName|hostess^RoomId|" + PhotonNetwork.room.Name + "^GameSpeed|Fast"));
 			Assert.Single(buddy.PushNotes);
+			// Once buddy is no longer a friend, the list's next refresh leaves no row for them.
+			buddy.Friends.Clear();
+			PlayFabBackend.Accounts.Single(a => a.Username == "hostess").Friends.Clear();
+			Run("wait 11");
+			Assert.DoesNotContain("FriendElement(Clone)/usernameText: buddy", Screen);
 
 			Run("call UIPanelInviteFriends.OnDoneInvitingBtnClick", "wait 1", "call UIPanelGameplay.OnStartGameButton");
 			Assert.True(Until(() => State == GameState.Playing, 300, 0.5f, ActForLocal));
@@ -176,6 +181,31 @@ namespace Game.Tests
 			Assert.Contains("guestsMessageText: Waiting for host to start the game", Screen);
 			Assert.True(Shown(Gameplay.inviteFriendsButton));
 			Assert.Empty(PlayFabBackend.Accounts.Single(a => a.Username == "hostess").ReadOnlyData);
+			// A guest's own shuffle is not used: its deck and the waiting message stay for the host's order.
+			Tile[] deck = Deck.allTiles.ToArray();
+			Run("call DeckManager.ShuffleTilesIds", "wait 1");
+			Assert.Equal(deck, Deck.allTiles);
+			Assert.Contains("guestsMessageText: Waiting for host to start the game", Screen);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void ACourtesyPassNobodyWantsIsSkippedAndForcesNoTilesDuringPlay()
+		{
+			HostAndStart(true);
+			var buttons = UIManagerMain.Instance.panelInstructionsActions.courtesyPassVoteButtons;
+			Assert.True(Until(() => Charleston == CharlestonState.CourtesyPassChoice && buttons.activeInHierarchy, 300, 0.05f,
+				() => { if (Charleston != CharlestonState.CourtesyPassChoice) ActForLocal(); }));
+			// Every seat votes no courtesy tiles: the others' votes come through the room at once.
+			foreach (Player player in Players.Where(p => p != Local))
+				PhotonView.Get(MultiplayerManager.Instance).RPC("PUNRegisterCourtesyPassTilesNumber", PhotonTargets.All, player.playerId, 0);
+			Run("call UIPanelInstructionsActions.OnSelectCourtesyNumber 0");
+			Assert.True(Until(() => State == GameState.Playing, 10));
+
+			// Play goes on past the Charleston's time with no tiles chosen for anyone.
+			Until(() => false, GlobalSettings.charlestonTime + 5, 0.5f, ActForLocal);
+			Assert.Equal(CharlestonState.Complete, Charleston);
+			Assert.Equal(GameState.Playing, State);
 			Assert.Empty(Engine.Errors);
 		}
 

@@ -41,9 +41,16 @@ namespace Game.Tests
 		[Fact]
 		public void TheMenuStartsAGameWhoseSeatsWallAndDealFollowTheDiceAndCSkipsTheCharleston()
 		{
+			// The speed toggle, slow at first, set to fast.
+			host.Start("MainMenuScene");
+			Run("wait 3", "call speedtoggleButton/UIToggleNavButton.OnToggleClick");
 			StartGame(skipCharleston: true);
 
 			Assert.Equal("GameScene", Engine.ActiveScene);
+			Assert.Equal(GameSpeed.Fast, GlobalSettings.gameSpeed);
+			Assert.Equal(30, GlobalSettings.playerTurnTime);
+			// The menu's background loops ended with its fade-out.
+			Assert.Equal(0, UI.panelBground.blur1.GetComponent<CanvasGroup>().alpha);
 			Assert.Equal(new[] { SeatPosition.East, SeatPosition.South, SeatPosition.West, SeatPosition.North }, Players.Select(p => p.seat.seatPosition));
 			Assert.All(Players, p => Assert.InRange(p.diceRoll, 1, 12));
 			Assert.Equal(Players.Select(p => p.diceRoll).OrderByDescending(r => r), Players.Select(p => p.diceRoll));
@@ -62,6 +69,19 @@ namespace Game.Tests
 
 			Assert.Equal(GameState.Playing, State);
 			Assert.Equal(CharlestonState.Default, Charleston);
+
+			// A computer player's die shows every face from 1 to 12 (with two rolls missing the
+			// seats stay as they are).
+			Player bot = Players.First(p => p.isNpc);
+			Players.Last(p => p.isNpc).diceRoll = -1;
+			var faces = new HashSet<int>();
+			for (int i = 0; i < 300; i++)
+			{
+				bot.diceRoll = -1;
+				PlayerManager.Instance.seatAssignmentDiceThrower.ThrowDice(bot);
+				faces.Add(bot.diceRoll);
+			}
+			Assert.Equal(Enumerable.Range(1, 12), faces.OrderBy(f => f));
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -264,6 +284,13 @@ namespace Game.Tests
 		public void MahJonggScoresEachLoserAndPlayingAgainMovesEverySeatOn()
 		{
 			StartGame(true, () => Deal((Local, Honors)));
+			// With no joker in the rack the define-joker button opens nothing.
+			Run("call UIPanelGameplay.OnDefineJokerButton");
+			Assert.False(UI.panelDefineJoker.open);
+			// A button shown again while it hides stays on screen.
+			Run("call UIPanelGameplay.HideDefineJokerButton", "call UIPanelGameplay.ShowDefineJokerButton", "wait 1");
+			Assert.True(Shown(UI.panelGameplay.defineJokerButton));
+			Run("call UIPanelGameplay.HideDefineJokerButton");
 			Wait(() =>
 			{
 				FeedBotsFlowers();

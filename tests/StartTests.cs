@@ -34,6 +34,9 @@ namespace Game.Tests
 				"call UIPanelSettings.GoToFAQ", "net off", "call UIPanelSettings.GoToBBWebsite", "quit");
 			Assert.Equal(0, AudioController.GetCategoryVolume("Music"));
 			Assert.Equal(0, AudioController.GetCategoryVolume("SFX"));
+			// The music toggle's slider moved from the On side to the Off side.
+			var music = UIManagerMain.Instance.panelSettings.musicToggleButton.GetComponent<UIToggleNavButton>();
+			Assert.Equal(music.m_ToggleSliderPositions.x, music.transform.Find("Button-Toggle").Find("ToggleSlider").localPosition.x);
 			Assert.Equal(new[] { "http://www.gamesite.example#faq" }, Application.OpenedUrls);
 			host.Quit();
 
@@ -53,6 +56,11 @@ namespace Game.Tests
 		{
 			host.Start(MainMenuScene.Name);
 			Run("wait 5", "call UIPanelMainMenu.InitSinglePlayerGame", "wait 60", "call QuickHand.OnButton", "wait 1", "call UIPanelHands.OnCloseButton", "wait 2");
+			// The card opened again while it closes stays open.
+			var hands = UIManagerMain.Instance.panelHands;
+			Run("call UIPanelGameplay.OnHandsBtnClick", "wait 1", "call UIPanelHands.OnCloseButton", "call UIPanelGameplay.OnHandsBtnClick", "wait 1");
+			Assert.True(hands.gameObject.activeSelf && hands.GetComponent<CanvasGroup>().alpha == 1);
+			Run("call UIPanelHands.OnCloseButton", "wait 1");
 
 			string screen = CommandInterpreter.Show();
 			Assert.Contains("panelGameplay/quickHandNameDescription: 1. The Queen's Choice", screen);
