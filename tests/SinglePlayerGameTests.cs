@@ -288,7 +288,7 @@ namespace Game.Tests
 			Run("call UIPanelGameplay.OnDefineJokerButton");
 			Assert.False(UI.panelDefineJoker.open);
 			// A button shown again while it hides stays on screen.
-			Run("call UIPanelGameplay.HideDefineJokerButton", "call UIPanelGameplay.ShowDefineJokerButton", "wait 1");
+			Run("call UIPanelGameplay.ShowDefineJokerButton", "wait 1", "call UIPanelGameplay.HideDefineJokerButton", "call UIPanelGameplay.ShowDefineJokerButton", "wait 1");
 			Assert.True(Shown(UI.panelGameplay.defineJokerButton));
 			Run("call UIPanelGameplay.HideDefineJokerButton");
 			Wait(() =>
