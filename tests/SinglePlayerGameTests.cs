@@ -125,7 +125,7 @@ namespace Game.Tests
 			StartGame(true, () =>
 			{
 				bot = After(Local, 1);
-				return Deal((Local, "R0 R0 J J J"), (bot, "R0 R0 R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F"));
+				return Deal((Local, "R0 R0 J J J"), (bot, "R0 R0 R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F F"));
 			});
 
 			// The local player draws (East starts with fourteen), picks a tile and discards it.
@@ -213,7 +213,7 @@ namespace Game.Tests
 			StartGame(true, () =>
 			{
 				bot = After(Local, 1);
-				return Deal((Local, "R2 R2"), (bot, "R2 J R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F"));
+				return Deal((Local, "R2 R2"), (bot, "R2 J R1 R1 R1 R1 W0 W0 W0 W3 W3 W3 F F"));
 			});
 
 			// The bot pungs the local player's red dragon with its joker, which it defined as one.
