@@ -34,19 +34,9 @@ public class ChowSet
         {
             // actualTiles and tilesRepresented share index order: entry i of one matches entry i
             // of the other.
-            var tempList = new List<Tile>();
-            tempList.Add(_tile1);
-            tempList.Add(_tile2);
-            tempList.Add(_tile3);
+            actualTiles = new Tile[] { _tile1, _tile2, _tile3 };
 
-            actualTiles = tempList.ToArray();
-
-            var tempList2 = new List<SimpleTile>();
-            tempList2.Add(_tile1Simple);
-            tempList2.Add(_tile2Simple);
-            tempList2.Add(_tile3Simple);
-
-            tilesRepresented = tempList2.ToArray();
+            tilesRepresented = new SimpleTile[] { _tile1Simple, _tile2Simple, _tile3Simple };
             
 
         }

@@ -76,24 +76,24 @@ public class HandEvaluationTest : MonoBehaviour
 		// Sorted by suit then value so the test layout is grouped.
 		tiles = tiles.OrderBy (tile => tile.suit).ThenBy (tile => tile.value).ToArray ();
 
-		float x = tiles [0].GetComponent<BoxCollider> ().bounds.size.x;
-		float y = tiles [0].GetComponent<BoxCollider> ().bounds.size.y;
+		float tileWidth = tiles [0].GetComponent<BoxCollider> ().bounds.size.x;
+		float tileHeight = tiles [0].GetComponent<BoxCollider> ().bounds.size.y;
 
 		for (int i = 0; i < tiles.Length; i++) {
 			tiles [i].transform.position = tileMarker.position;
 			tiles [i].transform.localRotation = Quaternion.Euler (270, 0, 0);
 			tiles [i].gameObject.layer = LayerMask.NameToLayer ("PlayerTile");
 
-			Vector3 increasedSpace = tileMarker.position;
-			increasedSpace.x += (float)x;
+			Vector3 nextPosition = tileMarker.position;
+			nextPosition.x += tileWidth;
 
 			// After each full row, steps back to the row start and down one tile height.
 			if ((i + 1) % tilesPerRow == 0) {
-				increasedSpace.x -= (float)x * tilesPerRow;
-				increasedSpace.y -= (float)y;
+				nextPosition.x -= tileWidth * tilesPerRow;
+				nextPosition.y -= tileHeight;
 			}
 
-			tileMarker.position = increasedSpace;
+			tileMarker.position = nextPosition;
 		}
 	}
 
@@ -116,7 +116,7 @@ public class HandEvaluationTest : MonoBehaviour
 						if (tile.selectedState == 1)
 						{
 							tile.selectedState = 2;
-							tile.selectedMarker.GetComponent<SpriteRenderer>().color = (Color)Color.red;
+							tile.selectedMarker.GetComponent<SpriteRenderer>().color = Color.red;
 						}
 						else
 						{
@@ -128,7 +128,7 @@ public class HandEvaluationTest : MonoBehaviour
 					{
 						selectedTiles.Add (tile);
 						tile.selectedState = 1;
-						tile.selectedMarker = Instantiate(selectedMarker) as GameObject;
+						tile.selectedMarker = Instantiate(selectedMarker);
 
 						tile.selectedMarker.GetComponent<SpriteRenderer>().color = Color.blue;
 

@@ -52,9 +52,9 @@ public class HandManager : MonoBehaviour
     /// </summary>
     public Hand[] EvaluateTilesAgainstAllHands(List<Tile> _tilesInRack, List<Tile> _setTiles)
     {
-        List<Hand> hands = new List<Hand>();
+        List<Hand> madeHands = new List<Hand>();
 
-        foreach (Hand hand in this.hands)
+        foreach (Hand hand in hands)
         {
             // A fresh list is built for each hand because CanMakeHand removes the tiles it
             // assigns. Sharing one list would let one hand's matches consume tiles that the next
@@ -82,11 +82,11 @@ public class HandManager : MonoBehaviour
             {
                 Debug.Log("Made hand " + hand.handName);
 
-                hands.Add(hand);
+                madeHands.Add(hand);
             }
         }
 
-        return hands.ToArray();
+        return madeHands.ToArray();
     }
 
     /// <summary>
@@ -248,11 +248,10 @@ public class HandManager : MonoBehaviour
                     {
                         if (numGrp.Count() >= set.nTilesInSet)
                         {
-                            List<Tile> tgList = numGrp.ToList();
                             // Only a strictly lower value replaces the candidate already held.
                             if (tmpFoundTiles.Count > 0)
                             {
-                                if (tgList[0].value < tmpFoundTiles[0].value)
+                                if (numGrp.First().value < tmpFoundTiles[0].value)
                                 {
                                     tmpFoundTiles = numGrp.Take(set.nTilesInSet).ToList();
                                 }
@@ -332,16 +331,16 @@ public class HandManager : MonoBehaviour
                 {
                     // The groups are keyed by value so they can be looked up directly. Keys are
                     // unique because GroupBy produced them.
-                    var numGroupsArr = numGroups.ToDictionary(group => group.Key);
+                    var groupsByValue = numGroups.ToDictionary(group => group.Key);
 
                     foreach (Tile tile in set.setValueComparisons[0].tiles)
                     {
                         // The referenced set's tiles are tried in their stored order. The first
                         // value with enough remaining tiles is chosen.
-                        if (numGroupsArr.ContainsKey(tile.value) && numGroupsArr[tile.value].Count() >= set.nTilesInSet)
+                        if (groupsByValue.ContainsKey(tile.value) && groupsByValue[tile.value].Count() >= set.nTilesInSet)
                         {
                             setCondsMet = true;
-                            foundTiles = numGroupsArr[tile.value].Take(set.nTilesInSet).ToList();
+                            foundTiles = groupsByValue[tile.value].Take(set.nTilesInSet).ToList();
                             break;
                         }
                     }

@@ -78,16 +78,15 @@ public class UIPanelHands : UIPanel
         closeIconCheck.SetActive(UIManagerMain.Instance.panelGameplay.targetHandBeenSet);
     }
 
-    public void ShowHideReviewHandsTimer(bool _hide = false)
+    public void ShowHideReviewHandsTimer(bool _show = false)
     {
-        // A true argument shows the holder despite the parameter's name.
-        playMarkerHolder.SetActive(_hide);
+        playMarkerHolder.SetActive(_show);
     }
 
     public void UpdatePlayMarkerValue(float _percent = 1.0f)
     {
         // Inverts the fraction: 1.0 gives 0, 0.25 gives 75.
-        playMarkerEnergyBar.SetValueCurrent((int)(100 - ((int)(_percent * 100))));
+        playMarkerEnergyBar.SetValueCurrent(100 - (int)(_percent * 100));
     }
 
     public void OnCloseButton()
@@ -134,13 +133,13 @@ public class UIPanelHands : UIPanel
                     // Pads the previous group with empty cells to a multiple of three so each
                     // header starts a fresh row of a three-column grid. Example: counter 7 gives 3
                     // - 1 = 2 spacers; counter 9 gives 3, reset to 0.
-                    int _val = 3 - (counter % 3);
-                    if (_val == 3)
+                    int spacersNeeded = 3 - (counter % 3);
+                    if (spacersNeeded == 3)
                     {
-                        _val = 0;
+                        spacersNeeded = 0;
                     }
 
-                    for (int i = 0; i < _val; i++)
+                    for (int i = 0; i < spacersNeeded; i++)
                     {
                         GameObject go = new GameObject();
                         go.AddComponent<RectTransform>();
@@ -152,7 +151,7 @@ public class UIPanelHands : UIPanel
 
                 currentTypeToSortBy = item.handType;
 
-                GameObject headerText = Instantiate(handTypeHeaderTextPrefab) as GameObject;
+                GameObject headerText = Instantiate(handTypeHeaderTextPrefab);
                 headerText.transform.SetParent(handContainer);
                 headerText.transform.localScale = Vector3.one;
 
@@ -220,7 +219,7 @@ public class UIPanelHands : UIPanel
                 counter++;
             };
 
-            GameObject _go = Instantiate(quickHandPrefab) as GameObject;
+            GameObject _go = Instantiate(quickHandPrefab);
             _go.transform.SetParent(handContainer);
             _go.transform.localScale = Vector3.one;
 
