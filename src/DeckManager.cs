@@ -484,9 +484,9 @@ public class DeckManager : MonoBehaviour
         return false;
     }
 
-    public void ShowHideDiscardedTilesHolder(bool _bool = true)
+    public void ShowHideDiscardedTilesHolder(bool _show = true)
     {
-        discardedTilesContainer.gameObject.SetActive(_bool);
+        discardedTilesContainer.gameObject.SetActive(_show);
     }
 
     public void ScaleOutDiscardedTiles()
@@ -585,9 +585,9 @@ public class DeckManager : MonoBehaviour
 
     public void SortDiscardedTiles()
     {
-        foreach (DiscardPosition id in discardTilePositions)
+        foreach (DiscardPosition discardPosition in discardTilePositions)
         {
-            id.isOccupied = false;
+            discardPosition.isOccupied = false;
         }
 
         for (int i = 0; i < discardedTiles.Count; i++)
@@ -798,8 +798,8 @@ public class DeckManager : MonoBehaviour
         }
         else
         {
-            var player = actualTileCallers.FirstOrDefault(call => (int)call.playerCalling.seat.seatPosition == _calledPlayer);
-            player.playerCalling.AddTileFromCall(discardedTiles[discardedTiles.Count - 1], player);
+            var winningCall = actualTileCallers.FirstOrDefault(call => (int)call.playerCalling.seat.seatPosition == _calledPlayer);
+            winningCall.playerCalling.AddTileFromCall(discardedTiles[discardedTiles.Count - 1], winningCall);
 
             // A called tile leaves the discard pile, so the pile only holds tiles nobody took.
             discardedTiles.RemoveAt(discardedTiles.Count - 1);

@@ -62,9 +62,9 @@ public class DiceThrower : MonoBehaviour
 		}
 	}
 
-	public void OnDiceResult(int v)
+	public void OnDiceResult(int _face)
 	{
-		diceResult = v;
+		diceResult = _face;
 		// Keeps the reported face within 1..12 whatever the dice component sends.
 		diceResult = Mathf.Clamp (diceResult, 1, diceSideCount);
 
@@ -82,9 +82,9 @@ public class DiceThrower : MonoBehaviour
 		// result.
 		if (GlobalSettings.isSingleplayer || PhotonNetwork.isMasterClient) {
 			// The integer Range excludes its upper bound, so this yields 1 to 12.
-			int diceResult = UnityEngine.Random.Range(1, diceSideCount + 1);
+			int roll = UnityEngine.Random.Range(1, diceSideCount + 1);
 
-			PlayerManager.Instance.ReceivedRollResult (_playerThrowingDice, diceResult);
+			PlayerManager.Instance.ReceivedRollResult (_playerThrowingDice, roll);
 		}
 	}
 

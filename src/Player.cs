@@ -392,22 +392,14 @@ public class Player : MonoBehaviour {
 
     public void CheckIfHandHasJokers() {
         if (PlayerManager.Instance.localPlayer == this) {
-			var rackTiles = rack.tiles;
-            if (rackTiles.FirstOrDefault(delegate (Tile tile) {
-				bool b = true;
-				return tile.isJoker == b;
-			}) != null) {
+            if (rack.tiles.FirstOrDefault(tile => tile.isJoker) != null) {
                 UIManagerMain.Instance.panelGameplay.ShowDefineJokerButton();
             } else {
                 UIManagerMain.Instance.panelGameplay.HideDefineJokerButton();
             }
         } else if (isNpc) {
 			// ToArray never returns null here. An empty result just defines no jokers.
-			var rackTilesToArray = rack.tiles.Where(delegate (Tile tile) {
-				bool b = true;
-				return tile.isJoker == b;
-			});
-            Tile[] jokerTiles = rackTilesToArray.ToArray();
+            Tile[] jokerTiles = rack.tiles.Where(tile => tile.isJoker).ToArray();
             if (jokerTiles != null) {
                 for (int i = 0; i < jokerTiles.Length; i++) {
                     DefineJokerNpc(jokerTiles[i]);
@@ -698,9 +690,9 @@ public class Player : MonoBehaviour {
 
     IEnumerator VoteOnCourtesyPassNPCAfterDelay(float delay) {
         yield return new WaitForSeconds(delay);
-        int nTilesToCall = NPCHandManager.Instance.nTilesLeftToGet(rack.tiles.ToArray(), npcTargetHand);
-        nTilesToCall = Mathf.Clamp(nTilesToCall, 0, 3);
-        CharlestonManager.Instance.SubmitCourtesyPassVote(this, nTilesToCall, true);
+        int nTilesToPass = NPCHandManager.Instance.nTilesLeftToGet(rack.tiles.ToArray(), npcTargetHand);
+        nTilesToPass = Mathf.Clamp(nTilesToPass, 0, 3);
+        CharlestonManager.Instance.SubmitCourtesyPassVote(this, nTilesToPass, true);
     }
 
 	void Update () {
