@@ -41,9 +41,7 @@ public class CharlestonManager : MonoBehaviour
 
 		// The next state is the next enum value, so the order of CharlestonState members sets the
 		// order of rounds. A forced state replaces that step.
-		int charlestonStateInt = (int) charlestonState;
-		charlestonStateInt++;
-		if(_forcedState == CharlestonState.Default) charlestonState = (CharlestonState) charlestonStateInt;
+		if(_forcedState == CharlestonState.Default) charlestonState++;
 		else charlestonState = _forcedState;
 		
 		// When submitting, the master only broadcasts the new state by RPC to all clients, itself

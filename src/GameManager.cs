@@ -99,13 +99,13 @@ public class GameManager : MonoBehaviour
 				
 				PlayerManager.Instance.localPlayer.CheckIfHandHasJokers ();
 					// East always starts play; if no player sits East this stays -1.
-					int currentPlayerTurnId = -1;
+					int currentPlayerTurnIndex = -1;
 					for (int i = 0; i < PlayerManager.Instance.players.Length; i++) {
 						if (PlayerManager.Instance.players [i].seat.seatPosition == SeatPosition.East) {
-							currentPlayerTurnId = i;
+							currentPlayerTurnIndex = i;
 						}
 					}
-				PlayerManager.Instance.StartNextTurn (currentPlayerTurnId);
+				PlayerManager.Instance.StartNextTurn (currentPlayerTurnIndex);
 				break;
 			case GameState.GameOver:
 				CameraManager.Instance.AnimOutTableLogo (0.6f);
@@ -262,15 +262,7 @@ public class GameManager : MonoBehaviour
 	public bool CheckIfPlayersDecidedOnPlayAgain()
 	{
 		// Computer and disconnected players never block the decision.
-		Player result = PlayerManager.Instance.players.FirstOrDefault(p => p.playAgainStatus == PlayAgainStatus.Default && p.isNpc == false && p.disconnectedFromMultiplayer == false);
-
-		if (result == null) {
-			
-			return true;
-
-		} else {
-			return false;
-		}
+		return PlayerManager.Instance.players.FirstOrDefault(p => p.playAgainStatus == PlayAgainStatus.Default && p.isNpc == false && p.disconnectedFromMultiplayer == false) == null;
 	}
 
 	public void PlayAgain()

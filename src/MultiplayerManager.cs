@@ -406,9 +406,7 @@ public class MultiplayerManager : PunBehaviour
 	public void PUNVoteToChangeState (GameState _gameState)
 	{
 		if (nGameStateChangeResponses.ContainsKey(_gameState)) {
-			int votes = nGameStateChangeResponses[_gameState];
-			votes++;
-			nGameStateChangeResponses[_gameState] = votes;
+			nGameStateChangeResponses[_gameState]++;
 		} else {
 			nGameStateChangeResponses.Add(_gameState, 1);
 			if (PhotonNetwork.isMasterClient) {
@@ -542,11 +540,11 @@ public class MultiplayerManager : PunBehaviour
 			return;
 		}
 		turnId = _turnId;
-		int index = 0;
-		foreach (int s in _playerIds)
+		int displayId = 0;
+		foreach (int npcPlayerId in _playerIds)
 		{
-			index++;
-			PlayerManager.Instance.AssignNpcMultiplayer(s, index);
+			displayId++;
+			PlayerManager.Instance.AssignNpcMultiplayer(npcPlayerId, displayId);
 		}
 
 		PhotonView pView = PhotonView.Get(this);
@@ -755,21 +753,21 @@ public class MultiplayerManager : PunBehaviour
 					playerToAssignTo.seat.rack.setTiles.Clear();
 
 					// Assign in turns
-					int nTilesInSeat = 0;
+					int groupIndex = 0;
 					List<Tile> calledTiles = new List<Tile>();
 					foreach (string tilesData in tilesInSeat)
 					{
 						string[] tileIds = tilesData.Split('^');
 						foreach (string tileId in tileIds)
 						{
-							if (nTilesInSeat == 0) {
+							if (groupIndex == 0) {
 								playerToAssignTo.seat.rack.AddTileToRack(DeckManager.Instance.GetTileFromId(int.Parse(tileId)), false, false);
 								// Hand tiles
 							} else if (tilesInSeat.Length > 1 && tilesInSeat[1].Length > 0) {
 								calledTiles.Add(DeckManager.Instance.GetTileFromId(int.Parse(tileId)));
 							}
 						}
-						nTilesInSeat++;
+						groupIndex++;
 					}
 					playerToAssignTo.AddTilesToSet(calledTiles);
 

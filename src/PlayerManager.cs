@@ -549,7 +549,6 @@ public class PlayerManager : MonoBehaviour
 
     public bool CheckIfAnyPlayersCouldCallTile(Tile _tile)
     {                  
-        bool couldCallTile;        
         bool anyCouldCallTile = false;
         Debug.Log("CheckIfAnyPlayersCouldCallTile");
 
@@ -558,10 +557,9 @@ public class PlayerManager : MonoBehaviour
             // The player who discarded can never call their own tile.
             if (player != currentPlayersTurn)
             {
-                couldCallTile = player.CheckIfCouldCallTile(_tile);
-                if (couldCallTile)
+                if (player.CheckIfCouldCallTile(_tile))
                 {
-                    anyCouldCallTile = couldCallTile;
+                    anyCouldCallTile = true;
                 }
             }
         }
@@ -611,13 +609,11 @@ public class PlayerManager : MonoBehaviour
     {                  
         int winningHandPoints = _winner.winningHand.points;
         int winnershandPoints = 0;
-        bool anyoneHasJoker = false;
+        bool winnerHasJoker = false;
 
-        // Despite the name, this checks only the winner's tiles, both in the rack and in set
-        // tiles.
         if (_winner.rack.tiles.Where(tile => tile.isJoker == true).Count() > 0 || _winner.rack.setTiles.Where(tile => tile.isJoker == true).Count() > 0)
         {
-            anyoneHasJoker = true;
+            winnerHasJoker = true;
         }
 
         foreach (Player player in players)
@@ -631,7 +627,7 @@ public class PlayerManager : MonoBehaviour
 
                 player.uiScoreOperationElement.QueueScoreOperation(new EndGameScoreOperation("Hand\npoints", OperationType.Addition, winningHandPoints * -1));
 
-                if (!anyoneHasJoker && _winner.winningHand.canContainJokers)
+                if (!winnerHasJoker && _winner.winningHand.canContainJokers)
                 {
                     player.uiScoreOperationElement.QueueScoreOperation(new EndGameScoreOperation("Jokerless\nhand: x2", OperationType.Multiplication, 2));
                     playerBonusPoints = playerBonusPoints * 2;
