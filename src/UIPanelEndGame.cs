@@ -171,7 +171,7 @@ public class UIPanelEndGame : UIPanel
         var playerButtonRT = PlayerManager.Instance.winner.playerButton.GetComponent<RectTransform>();
         // Target is offset from the winner's button: to the right for top or bottom seats,
         // downward for side seats.
-        Vector2 targetPos = new Vector3(playerButtonRT.anchoredPosition.x, playerButtonRT.anchoredPosition.y);
+        Vector2 targetPos = playerButtonRT.anchoredPosition;
         switch (PlayerManager.Instance.winner.playerButton.screenPositionWhilePlaying)
         {
             case ScreenPosition.Top:

@@ -378,10 +378,10 @@ public class UIPanelGameplay : UIPanel {
 		foreach( UIButtonPlayer _playerButton in playerButtons ){
 			_counter += 1;
 			
-			_playerButton.gameObject.GetOrAddComponent<UIMenuNavButton>().Show( 0.5f, (float) _counter * 0.15f, Ease.OutBack );
+			_playerButton.gameObject.GetOrAddComponent<UIMenuNavButton>().Show( 0.5f, _counter * 0.15f, Ease.OutBack );
 			// The sound uses the same delay as its button, so each whoosh plays as that button
 			// starts to appear.
-			DOVirtual.DelayedCall( (float) _counter * 0.15f, delegate() {
+			DOVirtual.DelayedCall( _counter * 0.15f, delegate() {
 
 				AudioController.Play("Whoosh-Player");
 
@@ -413,13 +413,9 @@ public class UIPanelGameplay : UIPanel {
 
 	// Assign the player to the first unallocated UIButtonPlayer.
 	public void FindButtonForPlayer( Player _player ){
-		UIButtonPlayer _buttonPlayer;
-
 		// Seats are filled in array order. The first button with no owner gets the player, so the
 		// order of playerButtons sets the order of the seats.
-		_buttonPlayer = playerButtons.FirstOrDefault( p => p.owner == null );
-
-		_buttonPlayer.SetButtonOwner( _player );
+		playerButtons.FirstOrDefault( p => p.owner == null ).SetButtonOwner( _player );
 	}
 
 	public void AnimInPlayMarker( float _time = 0.2f ){
@@ -437,7 +433,7 @@ public class UIPanelGameplay : UIPanel {
 		playMarkerHolderRT.DOKill();
 		playMarkerHolderCG.DOKill();
 
-		playMarkerHolderRT.DOScale( new Vector3( 0f, 0f, 0f ), 0.2f ).SetEase( Ease.InBack );
+		playMarkerHolderRT.DOScale( Vector3.zero, 0.2f ).SetEase( Ease.InBack );
 		playMarkerHolderCG.DOFade( 0f, 0.2f ).SetEase( Ease.Linear );
 	}
 

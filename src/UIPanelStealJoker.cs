@@ -72,19 +72,19 @@ public class UIPanelStealJoker : UIPanel
 		{
 			foreach (Tile joker in jokersToSteal)
 			{
-				GameObject obj = Instantiate(stealJokerButtonPrefab);
-				obj.transform.SetParent(buttonContainer);
-				obj.transform.localScale = Vector3.one;
-				ComponentUtils.GetOrAddComponent<UIMenuNavButton>(obj).Show(0.35f, 0f, Ease.OutBack);
+				GameObject buttonObject = Instantiate(stealJokerButtonPrefab);
+				buttonObject.transform.SetParent(buttonContainer);
+				buttonObject.transform.localScale = Vector3.one;
+				ComponentUtils.GetOrAddComponent<UIMenuNavButton>(buttonObject).Show(0.35f, 0f, Ease.OutBack);
 
-				UIButtonStealJoker stealJokerBtn = obj.GetComponent<UIButtonStealJoker>();
+				UIButtonStealJoker stealJokerBtn = buttonObject.GetComponent<UIButtonStealJoker>();
 
 				//check if player has tile
 				Tile tileInRackToReplaceJoker = playerStealingTile.rack.tiles.FirstOrDefault<Tile>(t => t.value == joker.value && t.suit == joker.suit);
 
 				stealJokerBtn.InitButton(joker, tileInRackToReplaceJoker);
 
-				stealJokerButtons.Add(obj);
+				stealJokerButtons.Add(buttonObject);
 			}
 		}
 		Show();
