@@ -126,8 +126,8 @@ public class PlayFabManager : MonoBehaviour {
     public void CreateAccount(string _username, string _password, string _confirmPassword, string _emailAddress) {
         UIManagerMain.Instance.SetUILoggingIn();
 
-        Regex r = new Regex("^[a-zA-Z0-9]*$");
-        if (!r.IsMatch(_username)) {
+        Regex alphanumeric = new Regex("^[a-zA-Z0-9]*$");
+        if (!alphanumeric.IsMatch(_username)) {
             UIManagerMain.Instance.SetUILoggedIn(false, PlayFabErrorCode.Unknown, "Usernames can only contain alphanumeric characters. Please try again.");
             return;
         }
@@ -377,11 +377,11 @@ public class PlayFabManager : MonoBehaviour {
         foreach (KeyValuePair<string, UserDataRecord> kp in _data) {
             if (kp.Key.Contains("invite")) {
 
-                var split = kp.Value.Value.Split('^');
+                var pairs = kp.Value.Value.Split('^');
                 Dictionary<string, string> vars = new Dictionary<string, string>();
-                for (int i = 0; i < split.Length; i++) {
-                    var split2 = split[i].Split('|');
-                    vars.Add(split2[0], split2[1]);
+                for (int i = 0; i < pairs.Length; i++) {
+                    var pair = pairs[i].Split('|');
+                    vars.Add(pair[0], pair[1]);
                 }
 
                 GameInvite invite = new GameInvite();
@@ -485,10 +485,10 @@ public class PlayFabManager : MonoBehaviour {
             PlayerPrefs.Save();
 
         } else if (CanLoginWithSavedData()) {
-            string _offlinePointsKey = localPlayFabId + ":OfflineFeathers";
-            int offlinePoints = UEncryptPrefs.GetInt(_offlinePointsKey, 0);
-            offlinePoints++;
-            UEncryptPrefs.SetInt(_offlinePointsKey, offlinePoints);
+            string _offlineFeathersKey = localPlayFabId + ":OfflineFeathers";
+            int offlineFeathers = UEncryptPrefs.GetInt(_offlineFeathersKey, 0);
+            offlineFeathers++;
+            UEncryptPrefs.SetInt(_offlineFeathersKey, offlineFeathers);
             PlayerPrefs.Save();
         }
 

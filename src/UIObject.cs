@@ -136,11 +136,11 @@ public class UIObject : MonoBehaviour
 
     public void PulseScale()
     {
-        Vector3 pulseScale__Elasticity = new Vector3(0.1f, 0.1f, 0.1f);
+        Vector3 punchScale = new Vector3(0.1f, 0.1f, 0.1f);
 
         // Loops forever; it stops only when StopPulse kills it by the id built from the GameObject
         // name, so two objects with the same name share one pulse id.
-        m_RT.DOPunchScale(pulseScale__Elasticity, 1f, 1, 1f).SetLoops(-1).SetId(this.gameObject.name + "PulseScale");
+        m_RT.DOPunchScale(punchScale, 1f, 1, 1f).SetLoops(-1).SetId(this.gameObject.name + "PulseScale");
     }
 
     public void StopPulse()

@@ -55,11 +55,11 @@ public class UIPanelFeedback : UIPanel
     /// </summary>
     public void ShowFeedback(string _feedbackMessage, bool _isPositive = false)
     {
-        Feedback feedback = new Feedback();
-        feedback.feedbackMessage = _feedbackMessage;
-        feedback.isPositive = _isPositive;
+        Feedback newFeedback = new Feedback();
+        newFeedback.feedbackMessage = _feedbackMessage;
+        newFeedback.isPositive = _isPositive;
 
-        this.feedback.Add(feedback);
+        feedback.Add(newFeedback);
 
         ShowNextFeedback();
     }
@@ -73,14 +73,14 @@ public class UIPanelFeedback : UIPanel
                 // Set before anything else so notices added while one is shown only queue up; they
                 // are taken in arrival order.
                 showingFeedback = true;
-                Feedback feedback = this.feedback[0];
-                this.feedback.Remove(feedback);
+                Feedback nextFeedback = feedback[0];
+                feedback.Remove(nextFeedback);
 
 
-                positiveImage.SetActive(feedback.isPositive);
-                negativeImage.SetActive(!feedback.isPositive);
+                positiveImage.SetActive(nextFeedback.isPositive);
+                negativeImage.SetActive(!nextFeedback.isPositive);
 
-                feedbackMessage.text = feedback.feedbackMessage;
+                feedbackMessage.text = nextFeedback.feedbackMessage;
 
                 float time = 2f;
                 Show();

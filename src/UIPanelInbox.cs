@@ -190,8 +190,7 @@ public class UIPanelInbox : UIPanel
         go.transform.localRotation = Quaternion.identity;
         go.transform.localScale = Vector3.one;
 
-        InboxQuickMessageView iqmv = ComponentUtils.GetOrAddComponent<InboxQuickMessageView>(go);
-        iqmv.Init(_inboxMessageItemData);
+        ComponentUtils.GetOrAddComponent<InboxQuickMessageView>(go).Init(_inboxMessageItemData);
     }
 
     void OnInitDetailMessageViewEvent(InboxMessageItemData _inboxMessageItemData)
@@ -211,8 +210,7 @@ public class UIPanelInbox : UIPanel
         go.transform.localRotation = Quaternion.identity;
         go.transform.localScale = Vector3.one;
 
-        InboxDetailMessageView idmv = ComponentUtils.GetOrAddComponent<InboxDetailMessageView>(go);
-        idmv.Init(_inboxMessageItemData);
+        ComponentUtils.GetOrAddComponent<InboxDetailMessageView>(go).Init(_inboxMessageItemData);
     }
 
     void clearScrollViewItems()
@@ -447,9 +445,7 @@ public class UIPanelInbox : UIPanel
         AnalyticsManager.Instance.LogMainMenuEvent(GoogleAnalyticsTypeEnum.EventsToTrack.SubNavClick_Inbox_PrintHands);
 
         // The hands guide opens only with a connection; otherwise a one-button alert shows.
-        bool _connected = NPBinding.NetworkConnectivity.IsConnected;
-
-        if (_connected == true)
+        if (NPBinding.NetworkConnectivity.IsConnected)
         {
             Application.OpenURL("http://www.handsguide.example#faq");
         }

@@ -178,8 +178,7 @@ public class UIPanelSettings : UIPanel
 		AnalyticsManager.Instance.LogMainMenuEvent(GoogleAnalyticsTypeEnum.EventsToTrack.SubNavClick_Settings_BBWebsite);
 
 		// Checks connectivity first; offline, an alert is shown instead of opening the page.
-		bool isConnected = NPBinding.NetworkConnectivity.IsConnected;
-		if (isConnected)
+		if (NPBinding.NetworkConnectivity.IsConnected)
 		{
 			Application.OpenURL("http://www.gamesite.example");
 		}
@@ -196,8 +195,7 @@ public class UIPanelSettings : UIPanel
 	{
 		AnalyticsManager.Instance.LogMainMenuEvent(GoogleAnalyticsTypeEnum.EventsToTrack.SubNavClick_Settings_FAQ);
 
-		bool isConnected = NPBinding.NetworkConnectivity.IsConnected;
-		if (isConnected)
+		if (NPBinding.NetworkConnectivity.IsConnected)
 		{
 			Application.OpenURL("http://www.gamesite.example#faq");
 		}
@@ -213,8 +211,7 @@ public class UIPanelSettings : UIPanel
 	{
 		AnalyticsManager.Instance.LogMainMenuEvent(GoogleAnalyticsTypeEnum.EventsToTrack.SubNavClick_Settings_ELDAVELDeveloperWebsite);
 
-		bool isConnected = NPBinding.NetworkConnectivity.IsConnected;
-		if (isConnected)
+		if (NPBinding.NetworkConnectivity.IsConnected)
 		{
 			Application.OpenURL("http://www.studio.example");
 		}
