@@ -169,8 +169,8 @@ public static class PhotonNetwork
 
 	static void Later(Action action)
 	{
-		int s = session;
-		Engine.RunNextFrame(() => { if (s == session) action(); });
+		int sessionAtCall = session;
+		Engine.RunNextFrame(() => { if (sessionAtCall == session) action(); });
 	}
 
 	static void Enter(Room r)

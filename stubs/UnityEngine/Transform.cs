@@ -86,8 +86,8 @@ namespace UnityEngine
 			{
 				position = worldPos;
 				rotation = worldRot;
-				Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
-				localScl = new Vector3(ps.x == 0 ? 0 : worldScale.x / ps.x, ps.y == 0 ? 0 : worldScale.y / ps.y, ps.z == 0 ? 0 : worldScale.z / ps.z);
+				Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+				localScl = new Vector3(parentScale.x == 0 ? 0 : worldScale.x / parentScale.x, parentScale.y == 0 ? 0 : worldScale.y / parentScale.y, parentScale.z == 0 ? 0 : worldScale.z / parentScale.z);
 			}
 		}
 

@@ -52,12 +52,12 @@ namespace UnityEngine.StandIn
 			foreach (var c in original.components)
 			{
 				if (c is Transform || c.destroyed) continue;
-				var cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.Attach(cc);
-				map[c] = cc;
-				if (cc is MonoBehaviour mb)
+				var componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.Attach(componentCopy);
+				map[c] = componentCopy;
+				if (componentCopy is MonoBehaviour mb)
 				{
-					((Behaviour)cc).enabled = ((Behaviour)c).enabled;
+					mb.enabled = ((Behaviour)c).enabled;
 					Engine.behaviours.Add(mb);
 				}
 			}

@@ -106,7 +106,7 @@ namespace UnityEngine.StandIn
 			Time.time += FrameTime;
 			var calls = nextFrame;
 			nextFrame = new List<Action>();
-			foreach (var a in calls) Guard(a);
+			foreach (var call in calls) Guard(call);
 
 			for (int i = 0; i < behaviours.Count; i++)
 			{
