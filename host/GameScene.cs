@@ -21,28 +21,28 @@ namespace Host
 
 		public static void Build()
 		{
-			Make<CameraManager>("CameraHolder", null, false, camera =>
+			Make<CameraManager>("CameraHolder", null, false, cameraManager =>
 			{
-				var main = Make<Camera>("Main Camera", camera.transform, false);
+				var main = Make<Camera>("Main Camera", cameraManager.transform, false);
 				main.gameObject.tag = "MainCamera";
 				main.transform.localPosition = new Vector3(0, 12, -12);
-				camera.m_FirstPersonRackTrans = Obj("FirstPersonRack", main.transform).transform;
-				camera.m_TableLogo = Obj("TableLogo", camera.transform);
-				camera.m_TableLogo.AddComponent<MeshRenderer>();
-				camera.m_CamHolderIntroRot = new Vector3(0, 45, 0);
-				camera.m_MainCamIntroPos = new Vector3(0, 14, -14);
-				camera.m_MainCamActivePos = new Vector3(0, 12, -12);
-				camera.m_FirstPersonRackIdlePos = new Vector3(0, -3, 2);
-				camera.m_FirstPersonRackActivePos = new Vector3(0, -1, 2);
+				cameraManager.m_FirstPersonRackTrans = Obj("FirstPersonRack", main.transform).transform;
+				cameraManager.m_TableLogo = Obj("TableLogo", cameraManager.transform);
+				cameraManager.m_TableLogo.AddComponent<MeshRenderer>();
+				cameraManager.m_CamHolderIntroRot = new Vector3(0, 45, 0);
+				cameraManager.m_MainCamIntroPos = new Vector3(0, 14, -14);
+				cameraManager.m_MainCamActivePos = new Vector3(0, 12, -12);
+				cameraManager.m_FirstPersonRackIdlePos = new Vector3(0, -3, 2);
+				cameraManager.m_FirstPersonRackActivePos = new Vector3(0, -1, 2);
 			});
 			Make<LayerManager>("LayerManager", null, false);
-			Make<PlayerManager>("PlayerManager", null, false, players =>
+			Make<PlayerManager>("PlayerManager", null, false, playerManager =>
 			{
-				players.players = Enumerable.Range(0, 4).Select(i => Make<Player>("Player" + i, players.transform, false)).ToArray();
-				players.seats = seatPositions.Select(Seat).ToArray();
-				players.positionForLocalRack = Obj("positionForLocalRack", players.transform).transform;
-				players.positionForLocalRack.localPosition = new Vector3(0, 0.5f, -5);
-				players.seatAssignmentDiceThrower = Make<DiceThrower>("SeatDiceThrower", players.transform, false, thrower =>
+				playerManager.players = Enumerable.Range(0, 4).Select(i => Make<Player>("Player" + i, playerManager.transform, false)).ToArray();
+				playerManager.seats = seatPositions.Select(Seat).ToArray();
+				playerManager.positionForLocalRack = Obj("positionForLocalRack", playerManager.transform).transform;
+				playerManager.positionForLocalRack.localPosition = new Vector3(0, 0.5f, -5);
+				playerManager.seatAssignmentDiceThrower = Make<DiceThrower>("SeatDiceThrower", playerManager.transform, false, thrower =>
 				{
 					thrower.dice = Dice("Dice", thrower.transform);
 					thrower.diceInitialPosition = Obj("diceInitialPosition", thrower.transform).transform;
@@ -110,7 +110,7 @@ namespace Host
 			deck.discardTilePositions = Enumerable.Range(0, 152).Select(i =>
 			{
 				var position = Make<DiscardPosition>("DiscardPosition" + i, null, false);
-				position.transform.position = new Vector3(-3 + (i % 13) * 0.5f, 0, -2 + (i / 13) * 0.7f);
+				position.transform.position = new Vector3(-3 + (i % GlobalSettings.discardedTilesPerRow) * 0.5f, 0, -2 + (i / GlobalSettings.discardedTilesPerRow) * 0.7f);
 				return position;
 			}).ToArray();
 			deck.wallBreakDiceThrower = Make<DiceThrower>("WallBreakDiceThrower", null, false);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The backend jobs, each from the start of the main menu scene against the PlayFab stand-in.</summary>
+	/// <summary>The backend's uses (accounts, login, recovery, profile, friends, invites, inbox, points), each from the start of the main menu scene against the PlayFab stand-in.</summary>
 	public class BackendTests : GameTest
 	{
 		static PlayFabManager PF { get { return PlayFabManager.Instance; } }
@@ -58,8 +58,8 @@ namespace Game.Tests
 		int PlayGame(bool win)
 		{
 			Run("call UIPanelMainMenu.InitSinglePlayerGame", "wait 40");
-			var players = PlayerManager.Instance;
-			int me = Array.IndexOf(players.players, players.localPlayer);
+			var playerManager = PlayerManager.Instance;
+			int me = Array.IndexOf(playerManager.players, playerManager.localPlayer);
 			int before = PF.GetLocalPoints();
 			Run("key " + "TYUI"[win ? me : (me + 1) % 4], "wait 30");
 			int moved = PF.GetLocalPoints() - before;

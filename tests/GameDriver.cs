@@ -31,7 +31,7 @@ namespace Game.Tests
 		protected static UIManagerMain UI { get { return UIManagerMain.Instance; } }
 		protected static DeckManager Deck { get { return DeckManager.Instance; } }
 
-		protected static Player Seat(SeatPosition seat) { return Players.First(p => p.seat.seatPosition == seat); }
+		protected static Player PlayerAt(SeatPosition seat) { return Players.First(p => p.seat.seatPosition == seat); }
 
 		/// <summary>Whether a button stands shown on screen.</summary>
 		protected static bool Shown(GameObject button)
@@ -111,9 +111,9 @@ namespace Game.Tests
 		/// <summary>Gives this face from the wall to the next player to draw, if it is one of those meant.</summary>
 		protected void Feed(Func<Player, bool> meant, Suit suit, int value)
 		{
-			var players = PlayerManager.Instance;
-			Player next = Players[players.nextPlayersTurn];
-			if (next != players.currentPlayersTurn && meant(next) && Deck.tilesToBeDealt.Count > 0) SetNextWallTile(suit, value);
+			var playerManager = PlayerManager.Instance;
+			Player next = Players[playerManager.nextPlayersTurn];
+			if (next != playerManager.currentPlayersTurn && meant(next) && Deck.tilesToBeDealt.Count > 0) SetNextWallTile(suit, value);
 		}
 
 		/// <summary>Clicks rack tiles to select them, as the player does with the mouse.</summary>

@@ -18,7 +18,7 @@ namespace Game.Tests
 
 		static bool Is(Tile tile, Suit suit, int value) { return tile.suit == suit && tile.value == value; }
 
-		static Player After(Player player, int seats) { return Seat((SeatPosition)(((int)player.seat.seatPosition + seats) % 4)); }
+		static Player After(Player player, int seats) { return PlayerAt((SeatPosition)(((int)player.seat.seatPosition + seats) % 4)); }
 
 		/// <summary>
 		/// These hands, and thirteen flowers to every other bot: no hand within their reach, and no
